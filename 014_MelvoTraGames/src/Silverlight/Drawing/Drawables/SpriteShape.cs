@@ -1,0 +1,127 @@
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Controls;
+using System.Windows.Shapes;
+using MelvoTra.Games.Drawables;
+
+namespace MelvoTra.Games.Silverlight.Drawing.Drawables
+{
+    /// <summary>
+    /// Rectangle and circle drawables backed by Silverlight shapes.
+    /// </summary>
+    public class SpriteShape : SpriteShapeBase
+    {
+        public static SpriteShape CreateRectangle(Rectangle rect, Vector2 scaleFactor, Color lineColor, int width)
+        {
+            return CreateRectangle(rect, scaleFactor, lineColor, width, Origin.TopLeft);
+        }
+
+        public static SpriteShape CreateRectangle(Rectangle rect, Vector2 scaleFactor, Color fillColor, Color lineColor, int width)
+        {
+            return CreateRectangle(rect, scaleFactor, fillColor, lineColor, width, Origin.TopLeft);
+        }
+
+        public static SpriteShape CreateRectangle(Rectangle rect, Vector2 scaleFactor, Color lineColor, int width, Origin origin)
+        {
+            // A transparent fill means no Fill brush is set, giving an outline only.
+            return CreateRectangle(rect, scaleFactor, Color.Transparent, lineColor, width, origin);
+        }
+
+        public static SpriteShape CreateRectangle(Rectangle rect, Vector2 scaleFactor, Color fillColor, Color lineColor, int width, Origin origin)
+        {
+            SpriteShape result = new SpriteShape();
+            result.Scale = scaleFactor;
+            result.ShapeType = ShapeType.Rectangle;
+            result.Origin = origin;
+            result.Rect = rect;
+            result.BorderColor = lineColor;
+            result.BorderWidth = width;
+            result.FillColor = fillColor;
+            result.IsTransient = true;
+
+            System.Windows.Shapes.Rectangle s = new System.Windows.Shapes.Rectangle();
+            // Size comes from the base class and is derived from Rect.
+            s.Width = result.Size.Width;
+            s.Height = result.Size.Height;
+            // Stroke and fill are set only for colours other than Transparent, so these parts stay
+            // unset otherwise.
+            if (lineColor != Color.Transparent)
+            {
+                s.Stroke = new SolidColorBrush(lineColor.GetMediaColor());
+                s.StrokeThickness = width;
+            }
+            if (fillColor != Color.Transparent)
+                s.Fill = new SolidColorBrush(fillColor.GetMediaColor());
+
+            TransformGroup tg = new TransformGroup();
+            TranslateTransform tt = new TranslateTransform();
+            RotateTransform rt = new RotateTransform();
+            ScaleTransform st = new ScaleTransform();
+            tg.Children.Add(tt);
+            tg.Children.Add(rt);
+            // This transform group is left at identity, so scaleFactor is stored on the sprite but
+            // not applied here.
+            tg.Children.Add(st);
+            s.RenderTransform = tg;
+
+            // TopLeft subtracts half the size from Position, e.g. size 100x40 at (200, 100) gives
+            // left 150, top 80.
+            if (origin == Origin.TopLeft)
+            {
+                s.SetValue(Canvas.TopProperty, (double)(result.Position.Y - result.Size.Height / 2));
+                s.SetValue(Canvas.LeftProperty, (double)(result.Position.X - result.Size.Width / 2));
+            }
+            else
+            {
+                s.SetValue(Canvas.TopProperty, (double)result.Position.Y);
+                s.SetValue(Canvas.LeftProperty, (double)result.Position.X);
+            }
+            result.DrawInformation = s;
+            return result;
+        }
+
+        public static SpriteShape CreateCircle(PointF position, Vector2 scaleFactor, int radius, Color borderColor, int width, Origin origin)
+        {
+            SpriteShape result = new SpriteShape();
+            result.Scale = scaleFactor;
+            result.ShapeType = ShapeType.Circle;
+            // Position, radius and colours are not stored on the sprite, only on the ellipse.
+            result.IsTransient = true;
+
+            Ellipse ellipse = new Ellipse();
+            if (borderColor != Color.Transparent)
+            {
+                ellipse.Stroke = new SolidColorBrush(borderColor.GetMediaColor());
+                ellipse.StrokeThickness = width;
+            }
+            // radius is used as the full width and height, so the ellipse spans radius pixels, not
+            // twice that.
+            ellipse.Width = radius;
+            ellipse.Height = radius;
+            if (origin == Origin.TopLeft)
+            {
+                // Integer division: radius 5 gives an offset of 2.
+                ellipse.SetValue(Canvas.TopProperty, (double)(position.Y - radius / 2));
+                ellipse.SetValue(Canvas.LeftProperty, (double)(position.X - radius / 2));
+            }
+            else
+            {
+                // Other origins shift by the full radius.
+                ellipse.SetValue(Canvas.TopProperty, (double)(position.Y - radius));
+                ellipse.SetValue(Canvas.LeftProperty, (double)(position.X - radius));
+            }
+            result.DrawInformation = ellipse;
+            return result;
+        }
+
+        public static SpriteShape CreateCircle(PointF position, Vector2 scaleFactor, int radius, Color borderColor, int width)
+        {
+            return CreateCircle(position, scaleFactor, radius, borderColor, width, Origin.TopLeft);
+        }
+
+        public override void Render(IDisplay display)
+        {
+            display.Render(this);
+        }
+    }
+}

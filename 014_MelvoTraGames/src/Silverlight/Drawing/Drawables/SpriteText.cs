@@ -1,0 +1,67 @@
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Controls;
+using MelvoTra.Games.Drawables;
+using MelvoTra.Games.Drawing.Silverlight;
+
+namespace MelvoTra.Games.Silverlight.Drawing.Drawables
+{
+    /// <summary>
+    /// Text drawable backed by a TextBlock whose render transform applies the display scale.
+    /// </summary>
+    public class SpriteText : SpriteTextBase
+    {
+        public static SpriteText Create(PointF position, Vector2 scale, string text, ISpriteFont font, Color foreColor, Origin origin)
+        {
+            SpriteText result = new SpriteText();
+            result.Scale = scale;
+            result.Font = font;
+            result.Position = position;
+            result.Text = text;
+            result.ForeColor = foreColor;
+            // Marked transient, like every shape built by these factories.
+            result.IsTransient = true;
+
+            TextBlock tbl = new TextBlock();
+            tbl.TextAlignment = TextAlignment.Center;
+
+            tbl.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
+            tbl.Text = text;
+            tbl.Foreground = new SolidColorBrush(foreColor.GetMediaColor());
+
+            TransformGroup t = new TransformGroup();
+            TranslateTransform translateTransform = new TranslateTransform();
+            RotateTransform rotateTransform = new RotateTransform();
+            ScaleTransform scaleTransform = new ScaleTransform();
+
+            scaleTransform.ScaleX = scale.X;
+            scaleTransform.ScaleY = scale.Y;
+            t.Children.Add(translateTransform);
+            t.Children.Add(rotateTransform);
+            // Group order is translate, rotate, then scale, so the scale applies last.
+            t.Children.Add(scaleTransform);
+            tbl.RenderTransform = t;
+
+            // ActualWidth and ActualHeight are read before any layout pass, so this shift can be
+            // zero.
+            if (origin == Origin.TopLeft)
+            {
+                tbl.SetValue(Canvas.TopProperty, result.Position.Y - tbl.ActualHeight * scale.Y / 2.0);
+                tbl.SetValue(Canvas.LeftProperty, result.Position.X - tbl.ActualWidth * scale.X / 2.0);
+            }
+            else
+            {
+                // Other origins place the block's top-left corner at the position as given.
+                tbl.SetValue(Canvas.TopProperty, (double)result.Position.Y);
+                tbl.SetValue(Canvas.LeftProperty, (double)result.Position.X);
+            }
+            result.DrawInformation = tbl;
+            return result;
+        }
+
+        public override void Render(IDisplay display)
+        {
+            display.Render(this);
+        }
+    }
+}
