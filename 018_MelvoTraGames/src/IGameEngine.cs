@@ -43,6 +43,7 @@ namespace MelvoTra.Games
         ICollisionManager CollisionManager { get; set; }
         IPhysicsManager PhysicsManager { get; set; }
         IMenuManager MenuManager { get; set; }
+        IStateManager StateManager { get; set; }
 
 
 

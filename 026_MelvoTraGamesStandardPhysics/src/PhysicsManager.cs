@@ -62,7 +62,7 @@ namespace MelvoTra.Games.StandardPhysics
           // Force is used as a displacement per second from UnscaledPosition.
           sprite.Position = new PointF(sprite.Force.X * frameRateFactor + sprite.UnscaledPosition.X, sprite.Force.Y * frameRateFactor + sprite.UnscaledPosition.Y);
           // If the elapsed time is zero, this divides by zero and the velocity is not finite.
-          sprite.Velocity = new Vector2(sprite.LastPosition - sprite.Position) / frameRateFactor;
+          sprite.Velocity = new Vector2(sprite.Position - sprite.LastPosition) / frameRateFactor;
           sprite.LastUpdated = gameTime.Clone();
         }
       }

@@ -32,7 +32,8 @@ namespace MelvoTra.Games.Drawables
         public enum CollisionTypes
         {
             Border,
-            Sprite
+            Sprite,
+            Collision = Sprite, DynamicToDynamic = Sprite, ScreenMinimumHeight = Border, Start = Border
         }
 
         public enum Border

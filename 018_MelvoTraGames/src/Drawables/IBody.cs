@@ -35,7 +35,8 @@ namespace MelvoTra.Games.Drawables
     public enum CollisionManagement
     {
         Auto,
-        Manual
+        Manual,
+        NormalTopDownOnly = Auto, AmbigousObject = Auto
     }
 
     public enum CollisionShapes
@@ -43,6 +44,7 @@ namespace MelvoTra.Games.Drawables
         Sphere,
         SphereList,
         Rectangle,
-        LineList
+        LineList,
+        Circle = Sphere, Square = Rectangle, Polygon = Rectangle, Lines = LineList, PolygonFilled = LineList
     }
 }

@@ -17,7 +17,14 @@ namespace MelvoTra.Games.Drawables
         /// <summary>
         /// Positions the drawable from top-left
         /// </summary>
-        TopLeft
+        TopLeft,
+
+        /// <summary>
+        /// Positions the drawable from the middle of its top edge
+        /// </summary>
+        TopCenter,
+
+        Center2d = Center, Middle = Center, CenterTop = TopCenter, Corner = TopLeft, Zero = TopLeft, Left = TopLeft
     };
 
     /// <summary>

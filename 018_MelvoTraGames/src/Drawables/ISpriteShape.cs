@@ -10,7 +10,8 @@ namespace MelvoTra.Games.Drawables
         Ellipse,
         Rectangle,
         Polygon,
-        LineList
+        LineList,
+        Circle = Ellipse
     }
 
     /// <summary>

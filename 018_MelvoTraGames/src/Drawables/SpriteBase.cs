@@ -136,6 +136,15 @@ namespace MelvoTra.Games.Drawables
         public virtual IGeometry Geometry { get; private set; }
 
 
+        /// <summary>
+        /// Vector from the centre of this sprite's bounding rectangle to the centre of the other's.
+        /// </summary>
+        public virtual Vector2 GetDistance(ISprite sprite)
+        {
+            Rectangle own = this.BoundingRect, other = sprite.BoundingRect;
+            return new Vector2((other.Left + other.Right - own.Left - own.Right) / 2f, (other.Top + other.Bottom - own.Top - own.Bottom) / 2f);
+        }
+
         #endregion
         #region IPositionable Members
 

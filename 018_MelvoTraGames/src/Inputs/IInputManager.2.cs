@@ -6,7 +6,7 @@ namespace MelvoTra.Games.Inputs
     /// <summary>
     /// Device-independent input: keys, touch, accelerometer and the soft button bar.
     /// </summary>
-    public interface IInputManager 
+    public partial interface IInputManager 
     {
         /// <summary>
         /// Returns true if any device had the button or key pressed.  Use

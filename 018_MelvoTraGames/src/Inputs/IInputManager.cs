@@ -3,7 +3,7 @@ namespace MelvoTra.Games.Inputs
     /// <summary>
     /// Source of game pad state, either the default one or one for a given player.
     /// </summary>
-    public interface IInputManager
+    public partial interface IInputManager
     {
         MelvoTra.Games.Inputs.GamePadState GetState();
         GamePadState GetState(PlayerIndex playerIndex);

@@ -8,10 +8,10 @@ namespace MelvoTra.Games.StandardCollision
     {
         public static bool RectToSphereCollisionDetection(ISprite rect1, ISprite sphere1)
         {
-            // Works out the circle's centre. When Origin is Center, half the size is added to
-            // Position; otherwise Position is used unchanged.
+            // Works out the circle's centre. When Origin is Center, Position is the centre;
+            // otherwise half the size is added to Position.
             Location offsetLocation = sphere1.Position.Point;
-            if (sphere1.Origin == Origin.Center)
+            if (sphere1.Origin != Origin.Center)
             {
                 offsetLocation.X += (sphere1.Size.Width / 2);
                 offsetLocation.Y += (sphere1.Size.Height / 2);

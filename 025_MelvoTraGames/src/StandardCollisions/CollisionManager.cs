@@ -59,9 +59,9 @@ namespace MelvoTra.Games.StandardCollisions
                 // The position is turned into a top-left corner in unscaled units before the edge
                 // tests.
                 Location location = sprite.UnscaledPosition.Point;
-                if (sprite.Origin != Origin.Center)
+                if (sprite.Origin == Origin.Center)
                     location = new Location((int)(sprite.UnscaledPosition.X - sprite.UnscaledSize.Width / 2), (int)(sprite.UnscaledPosition.Y - sprite.UnscaledSize.Height / 2));
-                PointF newPosition = PointF.Origin;
+                PointF newPosition = new PointF(location.X, location.Y);
                 bool collided = false;
                 
                 if (location.X < 0)
@@ -83,19 +83,18 @@ namespace MelvoTra.Games.StandardCollisions
                 }
 
                 // The vertical check is separate from the horizontal one, so a corner hit bounces
-                // on both axes. In that case, however, the vertical branch overwrites newPosition
-                // using the unclamped X value.
+                // on both axes and keeps the X the horizontal branch clamped.
                 if (location.Y < 0)
                 {
                     sprite.Force = new Vector2(sprite.Force.X, -sprite.Force.Y) * sprite.CoefRestitution;
-                    newPosition = new PointF(location.X, 0);
+                    newPosition = new PointF(newPosition.X, 0);
                     sprite.CollideWithBorder(CollisionEventArgs.Border.Top);
                     collided = true;
                 }
                 else if (location.Y + sprite.UnscaledSize.Height > _targetSize.Height)
                 {
                     sprite.Force = new Vector2(sprite.Force.X, -sprite.Force.Y) * sprite.CoefRestitution;
-                    newPosition = new PointF(location.X, _targetSize.Height - sprite.UnscaledSize.Height );
+                    newPosition = new PointF(newPosition.X, _targetSize.Height - sprite.UnscaledSize.Height );
                     sprite.CollideWithBorder(CollisionEventArgs.Border.Bottom);
                     collided = true;
                 }
@@ -104,7 +103,7 @@ namespace MelvoTra.Games.StandardCollisions
                 // convention before it is assigned.
                 if (collided)
                 {
-                    if (sprite.Origin == Origin.Center)
+                    if (sprite.Origin != Origin.Center)
                         sprite.Position = newPosition;
                     else
                         sprite.Position = new PointF(newPosition.X + sprite.UnscaledSize.Width / 2, newPosition.Y + sprite.UnscaledSize.Height / 2);
