@@ -65,7 +65,7 @@ namespace MelvoTra.Games.WM5
 
         public ISpriteShape CreateRectangle()
         {
-            return new Rectangle()
+            return new Drawables.Rectangle()
                 {
                     PhysicsManager = _engine.PhysicsManager,
                     CollisionManager = _engine.CollisionManager,

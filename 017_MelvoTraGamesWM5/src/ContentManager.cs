@@ -21,8 +21,8 @@ namespace MelvoTra.Games.WM5 {
         }
 
         public string GetFullPath(string name) {
-            string exeLoc = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            return string.Format("{0}\\{1}\\{2}", exeLoc, ContentLocation, name);
+            string exeLoc = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+            return string.Format("{0}{3}{1}{3}{2}", exeLoc, ContentLocation, name, Path.DirectorySeparatorChar);
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace MelvoTra.Games.WM5 {
         }
 
         private ITexture LoadTextureFromFile(string name) {
-            string exeLoc = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string exeLoc = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             // With no ContentLocation set, files are read straight from the executable's folder.
             if (!string.IsNullOrEmpty(ContentLocation))
                 exeLoc += Path.DirectorySeparatorChar + ContentLocation;

@@ -282,6 +282,8 @@ namespace MelvoTra.Games.WM5
 
         public IMenuManager MenuManager { get; set; }
 
+        public IStateManager StateManager { get; set; }
+
         public IDisplay Display { get; set; }
 
         public ISpriteFont DefaultFont { get; set; }
@@ -354,11 +356,13 @@ namespace MelvoTra.Games.WM5
         #endregion
     }
 
+    [StructLayout(LayoutKind.Sequential)]
     public class NLED_COUNT_INFO
     {
         public uint cLeds;
     }
 
+    [StructLayout(LayoutKind.Sequential)]
     public class NLED_SUPPORTS_INFO
     {
         public uint Lednum;
@@ -374,6 +378,7 @@ namespace MelvoTra.Games.WM5
     /// Field order matches the native settings layout; the class is passed by reference to
     /// NLedSetDevice, so don't reorder the fields.
     /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
     public class NLED_SETTINGS_INFO
     {
         public uint LedNum;

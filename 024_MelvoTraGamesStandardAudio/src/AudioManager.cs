@@ -27,7 +27,7 @@ namespace MelvoTra.Games.StandardAudio
 
         public IGameAudio LoadSound(string name)
         {
-            var sound = new GameAudio();
+            var sound = new MelvoTra.Games.WM5.GameAudio();
             sound.Load(Engine.ContentManager,name);
             return sound;
         }
