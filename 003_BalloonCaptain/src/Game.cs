@@ -443,13 +443,13 @@ namespace BalloonCaptain
                         int fuelleft = -(int)(_lander.Velocity.Y * 2.0f);
                         fuelleft = Math.Max(0, fuelleft);
                         fuelleft = Math.Min(100, fuelleft);
-                        Engine.Display.FillRectangle(new Rectangle(2, 20, 100, 4), Color.White, Color.Black, 1.0f, Origin.TopLeft);
+                        Engine.Display.FillRectangle(new Rectangle(2, 20, 100, 4), Color.White, Color.Black, 1, Origin.TopLeft);
                         // The bar is green only while its width is below 16, that is, while upward
                         // speed is below 8.
                         if (fuelleft < 16)
-                            Engine.Display.FillRectangle(new Rectangle(2, 20, fuelleft, 4), Color.Green, Color.Black, 1.0f, Origin.TopLeft);
+                            Engine.Display.FillRectangle(new Rectangle(2, 20, fuelleft, 4), Color.Green, Color.Black, 1, Origin.TopLeft);
                         else
-                            Engine.Display.FillRectangle(new Rectangle(2, 20, fuelleft, 4), Color.Red, Color.Black, 1.0f, Origin.TopLeft);
+                            Engine.Display.FillRectangle(new Rectangle(2, 20, fuelleft, 4), Color.Red, Color.Black, 1, Origin.TopLeft);
                     }
 
                     //Draw the Score

@@ -162,7 +162,8 @@ namespace MelvoTra.Games.WM5
 
         public void Render(ISpriteShape shape)
         {
-            using (var fill = new SolidBrush(ToDrawing(shape.FillColor)))
+            // A shape given a texture is filled with it, tiled; otherwise with FillColor.
+            using (Brush fill = shape.Texture != null ? (Brush)new TextureBrush((Image)shape.Texture.TextureInformation) : new SolidBrush(ToDrawing(shape.FillColor)))
             using (var pen = new Pen(ToDrawing(shape.BorderColor), shape.BorderWidth))
             {
                 switch (shape.ShapeType)

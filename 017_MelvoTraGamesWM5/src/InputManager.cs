@@ -16,6 +16,7 @@ namespace MelvoTra.Games.WM5
         private const int INT_MENU_BAR_HEIGHT = 24;
         private readonly Dictionary<Keys, KeyPressInfo> _keysDown = new Dictionary<Keys, KeyPressInfo>();
         private readonly List<TouchPoint> _touchPoints = new List<TouchPoint>();
+        private readonly List<TouchPoint> _newTouchPoints = new List<TouchPoint>();
         private AutoResetEvent _access = new AutoResetEvent(true);
         private Rectangle _leftSoftbuttonRectangle;
         private Rectangle _rightSoftbuttonRectangle;
@@ -90,7 +91,7 @@ namespace MelvoTra.Games.WM5
         public bool WasScreenTouched(IInputManager inputManager, Rectangle rect)
         {
             if (inputManager == null) return false;
-            foreach (TouchPoint point in _touchPoints.ToArray())
+            foreach (TouchPoint point in _touchPoints)
                 if (point.State == TouchPoint.TouchLocationState.Pressed && rect.Contains(new Location(point.Position.X, point.Position.Y)))
                     return true;
             return false;
@@ -120,10 +121,15 @@ namespace MelvoTra.Games.WM5
         }
 
         /// <summary>
-        /// Keys and touches arrive as form events, so there is nothing to poll.
+        /// Touches arrive as form events on the form's thread; Update hands the ones that came
+        /// since the last call to TouchPoints, which the game thread reads.
         /// </summary>
         public void Update()
         {
+            _access.WaitOne();
+            _touchPoints.AddRange(_newTouchPoints);
+            _newTouchPoints.Clear();
+            _access.Set();
         }
 
         public void Draw(GameTime gameTime)
@@ -199,7 +205,7 @@ namespace MelvoTra.Games.WM5
         private void AddTouch(int x, int y, TouchPoint.TouchLocationState state)
         {
             _access.WaitOne();
-            _touchPoints.Add(new TouchPoint(1, x, y, 1, state));
+            _newTouchPoints.Add(new TouchPoint(1, x, y, 1, state));
             _access.Set();
         }
     }

@@ -43,6 +43,11 @@ namespace MelvoTraGames.Tests
                 Application.Run(engine.Form);
         }
 
+        public static int ScreenPixel(Form form, int x, int y)
+        {
+            using (var screen = ScreenOf(form)) return screen.GetPixel(x, y).ToArgb();
+        }
+
         static Bitmap ScreenOf(Form form)
         {
             var shot = new Bitmap(form.ClientSize.Width, form.ClientSize.Height);
@@ -121,6 +126,7 @@ namespace MelvoTraGames.Tests
                 Assert.True(input.IsKeyUp(Keys.LeftSoftButton));
                 Tap(form, 200, 310);
                 Assert.True(input.IsKeyDown(Keys.RightSoftButton));
+                input.Update();
                 Assert.True(input.WasScreenTouched(before, new Rectangle(180, 300, 40, 20)));
                 Assert.False(input.WasScreenTouched(before, new Rectangle(0, 0, 40, 20)));
             }
