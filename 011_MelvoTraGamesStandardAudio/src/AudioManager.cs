@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Resources;
 using MelvoTra.Games.Audio;
-using MelvoTra.Games.Contents;
 
 namespace MelvoTra.Games.StandardAudio
 {

@@ -90,8 +90,7 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 		}
 
 		/// <summary>
-		/// Mouse input is recorded as touch id 1 in _localPoints, which nothing here reads or
-		/// clears, so it grows with every mouse event.
+		/// Mouse input is recorded as touch id 1 in TouchPoints, which Update clears each frame.
 		/// </summary>
 		void _hostControl_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
 		{
@@ -100,7 +99,7 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 			// current during a drag.
 			_clickPoint = new Location(point.X, point.Y);
            var tp = new MelvoTra.Games.Inputs.TouchPoint(1, (float)point.X, (float)point.Y, 1, TouchPoint.TouchLocationState.Moved);
-            _localPoints.Add(tp);
+            TouchPoints.Add(tp);
 		}
 
 		void _hostControl_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -115,7 +114,7 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 			if (_keysDown.ContainsKey(Keys.LeftSoftButton)) KeyUp(Keys.LeftSoftButton);
 			if (_keysDown.ContainsKey(Keys.RightSoftButton)) KeyUp(Keys.RightSoftButton);
             var tp = new MelvoTra.Games.Inputs.TouchPoint(1, (float)point.X, (float)point.Y, 1, TouchPoint.TouchLocationState.Released);
-            _localPoints.Add(tp);
+            TouchPoints.Add(tp);
 		    IsMouseUp = true;
             System.Diagnostics.Debug.WriteLine("Mouse Up-> " + tp);
 		}
@@ -131,7 +130,7 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 				KeyDown(Keys.RightSoftButton);
             IsMouseUp = false;
 			var tp = new MelvoTra.Games.Inputs.TouchPoint(1, (float)point.X, (float)point.Y, 1, TouchPoint.TouchLocationState.Pressed);
-            _localPoints.Add(tp);
+            TouchPoints.Add(tp);
             System.Diagnostics.Debug.WriteLine("Mouse Down-> " + tp );
 		}
 
@@ -324,6 +323,16 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 		public IInputManager GetKeysState()
 		{
 			return this.Clone();
+		}
+
+		public GamePadState GetState()
+		{
+			return new GamePadState(GetKeysState());
+		}
+
+		public GamePadState GetState(PlayerIndex playerIndex)
+		{
+			return GetState();
 		}
 
 		public bool SupportAccelerometer

@@ -38,7 +38,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine
 
         public ISpriteShape CreateRectangle()
         {
-            return new Rectangle { PhysicsManager = _engine.PhysicsManager, CollisionManager = _engine.CollisionManager, Scale = _engine.Display.ScaleFactor };
+            return new Drawables.Rectangle { PhysicsManager = _engine.PhysicsManager, CollisionManager = _engine.CollisionManager, Scale = _engine.Display.ScaleFactor };
         }
 
         public ISpriteShape CreatePolygon()

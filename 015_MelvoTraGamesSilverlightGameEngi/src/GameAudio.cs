@@ -26,6 +26,8 @@ namespace MelvoTra.Games.Silverlight.GameEngine
         }
 
         /// <inherit />
+        public float Volume { get; set; }
+
         public void Play()
         {
         }

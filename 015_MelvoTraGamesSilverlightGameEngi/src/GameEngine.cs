@@ -121,6 +121,8 @@ namespace MelvoTra.Games.Silverlight.GameEngine
                         {
                             component.Update(GameTime);
                         }
+                        // The frame's touch points have been read; clear them for the next frame.
+                        InputManager.Update();
 
                         // Begin the frame
                         Display.Reset();

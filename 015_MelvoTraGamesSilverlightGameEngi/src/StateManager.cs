@@ -13,7 +13,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine
 
         public void Store(string key, string value)
         {
-            IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication();
+            IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForAssembly();
             // CreateFile replaces any earlier value stored under the same key.
             using (IsolatedStorageFileStream stream = iso.CreateFile(string.Format("{0}.txt", key)))
             {
@@ -30,7 +30,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine
         /// </summary>
         public string Get(string key, string defaultValue)
         {
-            IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForApplication();
+            IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForAssembly();
             try
             {
                 using (IsolatedStorageFileStream stream = iso.OpenFile(string.Format("{0}.txt", key), FileMode.Open, FileAccess.Read))

@@ -44,7 +44,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
             else
             {
                 _ellipse.SetValue(Canvas.TopProperty, (double)Position.Y);
-                _ellipse.SetValue(Canvas.LeftProperty, (double)Position.X);
+                _ellipse.SetValue(Canvas.LeftProperty, (double)(Origin == Origin.TopCenter ? Position.X - Size.Width / 2 : Position.X));
             }
             DrawInformation = _ellipse;
             display.Render(this);

@@ -64,7 +64,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
             else
             {
                 _lineList.SetValue(Canvas.TopProperty, (double)(Position.Y));
-                _lineList.SetValue(Canvas.LeftProperty, (double)(Position.X));
+                _lineList.SetValue(Canvas.LeftProperty, (double)(Origin == Origin.TopCenter ? Position.X - Size.Width / 2 : Position.X));
             }
 
             DrawInformation = _lineList;

@@ -171,7 +171,8 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
             else
             {
                 _image.SetValue(Canvas.TopProperty, (double)Position.Y);
-                _image.SetValue(Canvas.LeftProperty, (double)Position.X);
+                // TopCenter puts the middle of the top edge at Position.
+                _image.SetValue(Canvas.LeftProperty, (double)(Origin == Origin.TopCenter ? Position.X - Size.Width / 2 : Position.X));
             }
             display.Render(this);
         }

@@ -42,6 +42,11 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
                 _textBlock.SetValue(Canvas.TopProperty, (double)(Position.Y - _textBlock.ActualHeight / 2));
                 _textBlock.SetValue(Canvas.LeftProperty, (double)(Position.X - _textBlock.ActualWidth / 2));
             }
+            else if (Origin == Origin.TopCenter)
+            {
+                _textBlock.SetValue(Canvas.TopProperty, (double)Position.Y);
+                _textBlock.SetValue(Canvas.LeftProperty, (double)(Position.X - _textBlock.ActualWidth * Scale.X / 2));
+            }
             else
             {
                 // A non-centre origin anchors the text at its bottom-right corner, not its

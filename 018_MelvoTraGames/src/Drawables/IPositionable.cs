@@ -24,7 +24,7 @@ namespace MelvoTra.Games.Drawables
         /// </summary>
         TopCenter,
 
-        Center2d = Center, Middle = Center, CenterTop = TopCenter, Corner = TopLeft, Zero = TopLeft, Left = TopLeft
+        Middle = Center, CenterTop = TopCenter, Corner = TopLeft, Zero = TopLeft, Left = TopLeft
     };
 
     /// <summary>

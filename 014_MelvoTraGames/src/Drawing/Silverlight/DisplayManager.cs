@@ -81,11 +81,11 @@ namespace MelvoTra.Games.Drawing.Silverlight
         }
 
         /// <summary>
-        /// Without an origin, text is placed with Origin.Center2d.
+        /// Without an origin, text is placed from its top-left corner.
         /// </summary>
         public MelvoTra.Games.Drawables.ISpriteText DrawText(PointF position, string text, ISpriteFont font, Color foreColor)
         {
-            return DrawText(position, text, font, foreColor, Origin.Center2d);
+            return DrawText(position, text, font, foreColor, Origin.TopLeft);
         }
 
         public MelvoTra.Games.Drawables.ISpriteText DrawText(PointF position, string text, ISpriteFont font, Color foreColor, Origin origin)

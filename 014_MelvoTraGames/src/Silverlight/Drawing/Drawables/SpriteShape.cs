@@ -3,6 +3,7 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using MelvoTra.Games.Drawables;
+using MelvoTra.Games.Drawing.Silverlight;
 
 namespace MelvoTra.Games.Silverlight.Drawing.Drawables
 {
@@ -64,9 +65,10 @@ namespace MelvoTra.Games.Silverlight.Drawing.Drawables
             tg.Children.Add(st);
             s.RenderTransform = tg;
 
-            // TopLeft subtracts half the size from Position, e.g. size 100x40 at (200, 100) gives
-            // left 150, top 80.
-            if (origin == Origin.TopLeft)
+            // Rect stores a centre origin's Position at the middle, so half the size is subtracted
+            // to put the rectangle's top-left corner at rect's, e.g. size 100x40 at (200, 100)
+            // gives left 150, top 80.
+            if (origin == Origin.Center)
             {
                 s.SetValue(Canvas.TopProperty, (double)(result.Position.Y - result.Size.Height / 2));
                 s.SetValue(Canvas.LeftProperty, (double)(result.Position.X - result.Size.Width / 2));

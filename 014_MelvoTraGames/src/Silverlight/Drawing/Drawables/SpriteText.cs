@@ -42,9 +42,8 @@ namespace MelvoTra.Games.Silverlight.Drawing.Drawables
             t.Children.Add(scaleTransform);
             tbl.RenderTransform = t;
 
-            // ActualWidth and ActualHeight are read before any layout pass, so this shift can be
-            // zero.
-            if (origin == Origin.TopLeft)
+            // A centre origin shifts the block by half its size.
+            if (origin == Origin.Center)
             {
                 tbl.SetValue(Canvas.TopProperty, result.Position.Y - tbl.ActualHeight * scale.Y / 2.0);
                 tbl.SetValue(Canvas.LeftProperty, result.Position.X - tbl.ActualWidth * scale.X / 2.0);
