@@ -1,26 +1,18 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 
 using MelvoTra.Games;
 using MelvoTra.Games.Drawing;
 using MelvoTra.Games.Drawing.Silverlight;
 
-using MelvoTra.Games.InputManager.Silverlight;
 
-using MelvoTra.Games.CollisionManager.Silverlight;
-using MelvoTra.Games.AudioManager.Silverlight;
-using MelvoTra.Games.StandardMenus.Silverlight;
 
 using MelvoTra.Games.Silverlight.GameEngine;
 
-using MelvoTra.Games.PhysicsManager.Silverlight;
 using MelvoTra.Games.StandardAudio;
 using MelvoTra.Games.Audio;
-using MelvoTra.Games.Content.Silverlight;
 
 namespace Audio
 {

@@ -2,8 +2,6 @@ using MelvoTra.Games;
 using MelvoTra.Games.Menus;
 
 using MelvoTra.Games.Drawables;
-using MelvoTra.Games.Drawables.Sprite;
-using MelvoTra.Games.Drawables.StaticDrawable;
 using MelvoTra.Games.Inputs;
 using MelvoTra.Games.Audio;
 using MelvoTra.Games.StandardAudio;

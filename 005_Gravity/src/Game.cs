@@ -57,7 +57,7 @@ namespace Gravity
 			this.Engine.PhysicsManager.Add(_ball);
 			this.Engine.CollisionManager.Add(_ball);
 
-			_blip = this.Engine.AudioManager.LoadSound("blip.wav");
+			_blip = this.Engine.AudioManager.LoadSound("blip");
 		}
 
 		void ball_Collision(object sender, MelvoTra.Games.Drawables.CollisionEventArgs e)

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 
 using MelvoTra.Games;
 using MelvoTra.Games.Menus;
@@ -75,7 +74,7 @@ namespace Storage
             // The label comes from the "Menu1" state entry, falling back to "Change Label" when
             // nothing has been stored yet.
             this._changeMenu = this._mainMenu.AddMenu(
-                this.Engine.StateManager.Get<string>("Menu1", "Change Label"), 
+                this.Engine.StateManager.Get("Menu1", "Change Label"), 
                 MNU_SET_DATE);
 
             this._mainMenu.AddMenu("Close Menu", MNU_CLOSE);
@@ -110,7 +109,7 @@ namespace Storage
 
                         // Stored under the same "Menu1" key that CreateMenus reads, so the label
                         // survives between sessions.
-                        this.Engine.StateManager.Store<string>("Menu1", theInfo);
+                        this.Engine.StateManager.Store("Menu1", theInfo);
                         this._changeMenu.Text = theInfo;
 
                         break;
