@@ -4,8 +4,8 @@ using System.IO.IsolatedStorage;
 namespace MelvoTra.Games.Silverlight.GameEngine
 {
     /// <summary>
-    /// Keeps each key as its own text file, named after the key plus ".txt", in the application's
-    /// user isolated store.
+    /// Keeps each key as its own text file, named after the key plus ".txt", in the user's
+    /// isolated store for this assembly (under Mono only the plug-in gives an application one).
     /// </summary>
     public class StateManager : IStateManager
     {
