@@ -1,0 +1,9 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
+
+[assembly: AssemblyTitle("$projectnamespace$.Web")]
+[assembly: AssemblyProduct("$projectnamespace$.Web")]
+[assembly: ComVisible(false)]
+[assembly: Guid("$newprojectid$")]
+[assembly: AssemblyVersion("1.0.0.0")]
+[assembly: AssemblyFileVersion("1.0.0.0")]
