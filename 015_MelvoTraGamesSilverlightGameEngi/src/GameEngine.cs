@@ -96,10 +96,21 @@ namespace MelvoTra.Games.Silverlight.GameEngine
                 Game.BeginRun();
 
                 int frameCount = 0;
+                int fps = 0;
+                var fpsTimer = System.Diagnostics.Stopwatch.StartNew();
                 while (_running)
                 {
                     if (EnableDiagnostics)
                         frameCount++;
+                    // FPS is the number of frames counted over the last second, refreshed while
+                    // diagnostics are on.
+                    if (EnableDiagnostics && fpsTimer.ElapsedMilliseconds > 1000)
+                    {
+                        fps = frameCount;
+                        frameCount = 0;
+                        fpsTimer.Reset();
+                        fpsTimer.Start();
+                    }
 
                     // Queued, not awaited. If a frame takes longer than the sleep, callbacks pile
                     // up on the dispatcher.
@@ -134,6 +145,8 @@ namespace MelvoTra.Games.Silverlight.GameEngine
                             component.Draw(GameTime);
                         }
                         InputManager.Draw(GameTime);
+                        if (EnableDiagnostics)
+                            Display.DrawText(DiagnosticsLocation, string.Format("FPS: {0:00}", fps), DefaultFont, DiagnosticsFontColor);
                         // End the frame
                         Display.Render();
                     });

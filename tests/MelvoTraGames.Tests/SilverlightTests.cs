@@ -32,6 +32,7 @@ namespace MelvoTraGames.Tests
         class FrameGame : IGame
         {
             public int Updates, ChildrenSeen;
+            public bool DiagnosticsSeen;
             public IGameEngine Engine { get; set; }
             public void Initialize() { }
             public void BeginRun() { }
@@ -42,6 +43,7 @@ namespace MelvoTraGames.Tests
             public void Update(GameTime gameTime)
             {
                 ChildrenSeen = Math.Max(ChildrenSeen, ((Canvas)Engine).Children.Count);
+                DiagnosticsSeen |= ((Canvas)Engine).Children.OfType<TextBlock>().Any(t => t.Text.StartsWith("FPS: "));
                 if (++Updates == 10)
                 {
                     Engine.Exit();
@@ -56,12 +58,14 @@ namespace MelvoTraGames.Tests
             var engine = NewEngine();
             var game = new FrameGame { Engine = engine };
             engine.Initialize(game);
+            engine.EnableDiagnostics = true;
 
             engine.Start();
             Deployment.Current.Dispatcher.Run(e => false);
 
             Assert.Equal(10, game.Updates);
-            Assert.True(game.ChildrenSeen >= 1);
+            Assert.True(game.ChildrenSeen >= 2);
+            Assert.True(game.DiagnosticsSeen);
             Assert.Equal("Game Over", engine.Children.OfType<TextBlock>().Single().Text);
         }
 
