@@ -32,8 +32,8 @@ namespace MelvoTraGames.Tests
             Assert.Contains("<Project>{" + silverlightId + "}</Project>", File.ReadAllText(Path.Combine(directory, "SilverlightHost/Pong.Web.csproj")));
             Assert.Contains("namespace Pong", File.ReadAllText(Path.Combine(directory, "Game.cs")));
             Assert.True(File.Exists(Path.Combine(directory, "Properties/Resources.resx")));
-            Assert.Empty(Directory.GetFiles(directory, "*", SearchOption.AllDirectories)
-                .Where(f => Regex.IsMatch(File.ReadAllText(f), @"\$(projectnamespace|newprojectid|slprojectid|wimoprojectid|zunehdprojectid|webhostprojectid|projects|buildsettings)\$")));
+            Assert.DoesNotContain(Directory.GetFiles(directory, "*", SearchOption.AllDirectories),
+                f => Regex.IsMatch(File.ReadAllText(f), @"\$(projectnamespace|newprojectid|slprojectid|wimoprojectid|zunehdprojectid|webhostprojectid|projects|buildsettings)\$"));
             Directory.Delete(directory, true);
         }
     }

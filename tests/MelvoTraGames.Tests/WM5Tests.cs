@@ -20,12 +20,12 @@ namespace MelvoTraGames.Tests
         /// <summary>
         /// Raises one of a form's protected input events, as a person's key or click does.
         /// </summary>
-        public static void Raise(Form form, string handler, EventArgs args)
+        internal static void Raise(Form form, string handler, EventArgs args)
         {
             typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { args });
         }
 
-        public static void Tap(Form form, int x, int y)
+        internal static void Tap(Form form, int x, int y)
         {
             Raise(form, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
             Raise(form, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
@@ -35,7 +35,7 @@ namespace MelvoTraGames.Tests
         /// Starts the engine as a WM5 start does and runs the form's message loop until the game
         /// exits, or closes it after the given time.
         /// </summary>
-        public static void Run(GameEngine engine, Action<GameEngine> whileRunning, int seconds = 20)
+        internal static void Run(GameEngine engine, Action<GameEngine> whileRunning, int seconds = 20)
         {
             engine.Start();
             new Thread(() => whileRunning(engine)).Start();
@@ -43,7 +43,7 @@ namespace MelvoTraGames.Tests
                 Application.Run(engine.Form);
         }
 
-        public static int ScreenPixel(Form form, int x, int y)
+        internal static int ScreenPixel(Form form, int x, int y)
         {
             using (var screen = ScreenOf(form)) return screen.GetPixel(x, y).ToArgb();
         }
