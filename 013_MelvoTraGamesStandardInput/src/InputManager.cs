@@ -25,7 +25,6 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 		private Rectangle _leftSoftbuttonRectangle;
 		private Rectangle _rightSoftbuttonRectangle;
 		private System.Windows.Controls.Canvas _hostControl;
-		List<MelvoTra.Games.Inputs.TouchPoint> _localPoints = new List<MelvoTra.Games.Inputs.TouchPoint>();
 		private Location _clickPoint;
 		
 
