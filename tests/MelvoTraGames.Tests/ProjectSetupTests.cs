@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Resources;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -35,6 +37,17 @@ namespace MelvoTraGames.Tests
             Assert.DoesNotContain(Directory.GetFiles(directory, "*", SearchOption.AllDirectories),
                 f => Regex.IsMatch(File.ReadAllText(f), @"\$(projectnamespace|newprojectid|slprojectid|wimoprojectid|zunehdprojectid|webhostprojectid|projects|buildsettings)\$"));
             Directory.Delete(directory, true);
+        }
+
+        [Fact]
+        public void ThePageAppXamlStartsIsCompiledWhereItsStartupUriLooks()
+        {
+            // WPF resolves App.xaml's relative StartupUri from the application's root in its g.resources.
+            string app = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(ProjectSetupTests).Assembly.Location), "../../../../../021_MelvoTraGFConfig/src/App.xaml"));
+            string page = Path.ChangeExtension(Regex.Match(app, "StartupUri=\"([^\"]+)\"").Groups[1].Value, ".baml").ToLowerInvariant();
+            var exe = Assembly.Load("MelvoTraGF.Config");
+            using (var reader = new ResourceReader(exe.GetManifestResourceStream("MelvoTraGF.Config.g.resources")))
+                Assert.Contains(page, reader.Cast<System.Collections.DictionaryEntry>().Select(e => (string)e.Key));
         }
     }
 }
