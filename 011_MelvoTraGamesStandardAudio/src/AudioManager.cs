@@ -110,9 +110,13 @@ namespace MelvoTra.Games.StandardAudio
         {
             if (MediaElement.CurrentState == System.Windows.Media.MediaElementState.Stopped || MediaElement.CurrentState == System.Windows.Media.MediaElementState.Paused || MediaElement.CurrentState == System.Windows.Media.MediaElementState.Closed)
             {
-                // The source is set again on each start, so play after pause or stop restarts from
-                // the same stream.
-                MediaElement.SetSource(_audioStream);
+                // A paused clip resumes where it was; a stopped or finished one starts again from
+                // the beginning of its stream.
+                if (MediaElement.CurrentState != System.Windows.Media.MediaElementState.Paused)
+                {
+                    _audioStream.Position = 0;
+                    MediaElement.SetSource(_audioStream);
+                }
                 MediaElement.Play();
             }
         }

@@ -98,9 +98,8 @@ namespace MelvoTra.Games.StandardInput
                 case Key.Escape: return Keys.Escape;
                 case Key.Space: return Keys.Space; 
 
-                // The message carries the platform key name so an unmapped key can be found and
-                // added here.
-                default: throw new Exception("Unsupported Key Code : " + key.ToString());
+                // A key the games have no name for, such as Ctrl or Backspace, reads as None.
+                default: return Keys.None;
             }
 
         }

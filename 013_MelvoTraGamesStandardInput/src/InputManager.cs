@@ -46,6 +46,7 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 			this.DisplayManager = displayManager;
 			MenuBarBackgroundColor = Color.Transparent;
 			SoftMenuFontColor = Color.Black;
+			IsMouseUp = true;
 			// Left soft button covers the bottom 24 target units, left half, scaled to host
 			// pixels. Example: target 240x320 at scale 2 gives (0, 592, 240, 48).
 			_leftSoftbuttonRectangle = new Rectangle(0, (int)((displayManager.TargetSize.Height - 24) * displayManager.ScaleFactor.Y), (int)((displayManager.TargetSize.Width / 2) * displayManager.ScaleFactor.X), (int)(24 * displayManager.ScaleFactor.Y));
@@ -135,6 +136,7 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 
 		private InputManager()
 		{
+			_keyAccess = new AutoResetEvent(true);
             TouchPoints = new List<MelvoTra.Games.Inputs.TouchPoint>();
 		}
 
@@ -264,8 +266,11 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 		public bool IsPressed(IInputManager inputManager, Keys key, int debounceMs)
 		{
 			MelvoTra.Games.Inputs.KeyPressInfo result;
-			// Reads without _keyAccess, unlike the writers.
-			if (_keysDown.TryGetValue(key, out result))
+			// Reads under _keyAccess, like the writers.
+			_keyAccess.WaitOne();
+			bool found = _keysDown.TryGetValue(key, out result);
+			_keyAccess.Set();
+			if (found)
 			{
 				return result.Debounce(debounceMs);
 			}
@@ -273,12 +278,15 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 		}
 		public bool IsKeyDown(Keys key)
 		{
-			return _keysDown.ContainsKey(key);
+			_keyAccess.WaitOne();
+			bool down = _keysDown.ContainsKey(key);
+			_keyAccess.Set();
+			return down;
 		}
 
 		public bool IsKeyUp(Keys key)
 		{
-			return !_keysDown.ContainsKey(key);
+			return !IsKeyDown(key);
 		}
 
         public bool IsMouseUp { get; private set; }
@@ -293,13 +301,12 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 		}
 
 		/// <summary>
-		/// Tests the current click point against rect; inputManager is checked for null but not
-		/// used otherwise.
+		/// True when a press inside rect began since the given earlier state.
 		/// </summary>
 		public bool WasScreenTouched(IInputManager inputManager, Rectangle rect)
 		{
 			if (inputManager == null) return false;
-			return !IsMouseUp && rect.Contains(_clickPoint);
+			return WasScreenTouched(inputManager) && rect.Contains(_clickPoint);
 		}
 
 		/// <summary>

@@ -212,6 +212,9 @@ namespace MelvoTra.Games.StandardMenus
 		/// </summary>
 		private void Select(IMenu menu)
 		{
+			// A disabled or hidden entry cannot be chosen.
+			if (!menu.Enabled || !menu.Visible)
+				return;
 			if (menu.MenuComponent != null)
 			{
 				// Hiding first means this menu stops reading input, so the same key press is not
@@ -388,8 +391,9 @@ namespace MelvoTra.Games.StandardMenus
 				if (InputManager.WasScreenTouched(_lastState, rect * Display.ScaleFactor))
 				{
 					this.Select(menu);
-					// Returns without saving a new snapshot, so the next update compares against
-					// the older state.
+					// The snapshot is saved before returning, so a touch held down is not taken
+					// for a new one on the next update.
+					_lastState			= InputManager.GetKeysState();
 					return;
 				}
 				pointA += new Vector2(0, INT_ROW_HEIGHT);							
@@ -427,8 +431,8 @@ namespace MelvoTra.Games.StandardMenus
 			foreach (IMenu menu in MenuItems)
 			{
 				// Compares MenuIndex, not the loop position, so it relies on MenuIndex matching
-				// the position in the list.
-				if (_selectedMenuIndex == menu.MenuIndex)
+				// the position in the list. A hidden entry leaves its row empty.
+				if (menu.Visible && _selectedMenuIndex == menu.MenuIndex)
 				{					
 					// Inset by 1 to 2 px so the highlight sits inside the row; the text is also
 					// shifted 2 px further right.
@@ -436,7 +440,7 @@ namespace MelvoTra.Games.StandardMenus
 					Display.FillRectangle(selectedRect,	SelectedItemBackground, SelectedItemBorderColor, 2, Origin.Corner);
 					Display.DrawText(new PointF(pointA.X + 10, pointA.Y + 2), menu.Text, MenuItemFont, SelectedItemColor);
 				}				
-				else Display.DrawText(new PointF(pointA.X + 8, pointA.Y + 2), menu.Text, MenuItemFont, MenuItemColor);
+				else if (menu.Visible) Display.DrawText(new PointF(pointA.X + 8, pointA.Y + 2), menu.Text, MenuItemFont, MenuItemColor);
 				
 				pointA += new Vector2(0, INT_ROW_HEIGHT);							
 			}									

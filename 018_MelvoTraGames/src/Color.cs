@@ -247,7 +247,7 @@ namespace MelvoTra.Games
 
         public override bool Equals(object obj)
         {
-            return this == (Color)obj;
+            return obj is Color && this == (Color)obj;
         }
 
         public override int GetHashCode()

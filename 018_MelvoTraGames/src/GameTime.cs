@@ -42,8 +42,8 @@ namespace MelvoTra.Games
 
 		public GameTime Clone()
 		{
-			// The copy takes only the start stamps; its elapsed and total times start at zero.
-			return new GameTime
+			// The copy takes the start stamps and the elapsed and total times.
+			return new GameTime(this.ElapsedGameTime, this.TotalGameTime)
 			{
 				_start = this._start,
 				_startUpdate = this._startUpdate

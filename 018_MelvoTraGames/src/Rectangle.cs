@@ -231,8 +231,9 @@ namespace MelvoTra.Games
 		/// <returns>Whether the rectangle intersects the rect.</returns>
 		public bool IntersectsWith(Rectangle rect)
 		{
-            // This returns true when any corner of either rectangle lies inside the other. Edges
-            // that only touch count, because Contains is inclusive.
+            // This returns true when any corner of either rectangle lies inside the other, or when
+            // they cross like a plus sign, each spanning the other. Edges that only touch count,
+            // because Contains is inclusive.
             if (this.Contains(new Location(rect.Left, rect.Top))) return true;
             if (this.Contains(new Location(rect.Right, rect.Top))) return true;
             if (this.Contains(new Location(rect.Left, rect.Bottom))) return true;
@@ -242,7 +243,7 @@ namespace MelvoTra.Games
             if (rect.Contains(new Location(Right, Top))) return true;
             if (rect.Contains(new Location(Left, Bottom))) return true;
             if (rect.Contains(new Location(Right, Bottom))) return true;
-            return false;
+            return Left <= rect.Right && rect.Left <= Right && Top <= rect.Bottom && rect.Top <= Bottom;
 		}
 
 		/// <summary>
@@ -264,7 +265,7 @@ namespace MelvoTra.Games
 		/// <returns>Whether the rectangles are the same.</returns>
 		public override bool Equals(object obj)
 		{
-			return this == (Rectangle)obj;
+			return obj is Rectangle && this == (Rectangle)obj;
 		}
 
 		/// <summary>

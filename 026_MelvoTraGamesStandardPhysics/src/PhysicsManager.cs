@@ -120,7 +120,13 @@ namespace MelvoTra.Games.StandardPhysics
       // 1 and 1 and restitution 1, commonFactor is 0.5, so sprite1ForceNew = 0·f1 + 2·1·f2·0.5 =
       // f2, and the two sprites swap their normal components.
       double sprite1ForceNew = ((mass1 - restitution1 * mass2) * commonFactor) * sprite1Force + (1 + restitution1) * mass2 * sprite2Force * commonFactor;
-      double sprite2ForceNew = (1 + restitution1) * mass1 * sprite1Force * commonFactor + (mass2 - restitution1 * mass1) * sprite2Force * commonFactor;
+      double sprite2ForceNew = (1 + restitution2) * mass1 * sprite1Force * commonFactor + (mass2 - restitution2 * mass1) * sprite2Force * commonFactor;
+      // A static sprite does not move, so it counts as an infinite mass: the moving sprite
+      // rebounds off it with its own restitution.
+      if (sprite2.IsStatic)
+        sprite1ForceNew = -restitution1 * sprite1Force + (1 + restitution1) * sprite2Force;
+      if (sprite1.IsStatic)
+        sprite2ForceNew = (1 + restitution2) * sprite1Force - restitution2 * sprite2Force;
 
       // Rotate the new normal and the unchanged perpendicular components back into X and Y.
       float force1X = (float)(sprite1ForceNew * Math.Cos(thetaX) - sprite1ForceP * Math.Sin(thetaY));

@@ -72,11 +72,17 @@ namespace System.Windows.Controls
             CurrentState = MediaElementState.Stopped;
         }
 
+        /// <summary>
+        /// A paused source goes on; any other plays what is left of its stream, as a player reads
+        /// it on from where it stands.
+        /// </summary>
         public void Play()
         {
             if (_source == null) return;
+            if (CurrentState == MediaElementState.Paused) Console.Error.WriteLine("MediaElement: resuming");
+            else Console.Error.WriteLine("MediaElement: playing {0} bytes", _source.Length - _source.Position);
+            _source.Position = _source.Length;
             CurrentState = MediaElementState.Playing;
-            Console.Error.WriteLine("MediaElement: playing {0} bytes", _source.Length);
             Dispatcher.BeginInvoke(() => { if (CurrentState == MediaElementState.Playing) CurrentState = MediaElementState.Stopped; });
         }
 

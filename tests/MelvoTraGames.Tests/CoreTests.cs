@@ -17,6 +17,11 @@ namespace MelvoTraGames.Tests
             public override void Render(IDisplay display) { }
         }
 
+        class Ground : SpriteShapeBase
+        {
+            public override void Render(IDisplay display) { }
+        }
+
         static GameTime Frame(double ms)
         {
             var time = new GameTime();
@@ -47,6 +52,47 @@ namespace MelvoTraGames.Tests
             Assert.True(ball.Position.Y > 50);
             Assert.Equal(50, ball.Position.X);
             Assert.True(ball.Velocity.Y > 0);
+            Assert.Equal(TimeSpan.FromMilliseconds(100), ball.LastUpdated.ElapsedGameTime);
+        }
+
+        [Fact]
+        public void AMovingSpriteBouncesOffAStaticOne()
+        {
+            var physics = new PhysicsManager();
+            var collisions = new CollisionManager(new Size(240, 320));
+            var ball = NewBall(physics, collisions, 100, 100, new Vector2(50, 0));
+            ball.CollisionManagement = CollisionManagement.Auto;
+            var wall = NewBall(physics, collisions, 115, 100, Vector2.Zero);
+            wall.IsStatic = true;
+
+            collisions.Update(Frame(16));
+
+            Assert.Equal(new Vector2(-50, 0), ball.Force);
+            Assert.Equal(Vector2.Zero, wall.Force);
+        }
+
+        [Fact]
+        public void ShapesCollideWhereTheyLieOnScreen()
+        {
+            var collisions = new CollisionManager(new Size(240, 320));
+            var across = new Ball { Size = new Size(60, 10), Position = new PointF(100, 100), CollisionShape = CollisionShapes.Rectangle };
+            var down = new Ball { Size = new Size(10, 60), Position = new PointF(100, 100), CollisionShape = CollisionShapes.Rectangle };
+            Assert.True(collisions.DetectCollision(across, down));
+
+            // A line list away from the origin, with a point repeated.
+            var ground = new Ground { Position = new PointF(0, 100), Origin = Origin.TopLeft, CollisionShape = CollisionShapes.LineList };
+            ground.AddPoint(new Location(0, 20));
+            ground.AddPoint(new Location(0, 20));
+            ground.AddPoint(new Location(200, 20));
+            var ball = new Ball { Size = new Size(20, 20), Position = new PointF(50, 115), CollisionShape = CollisionShapes.Circle };
+            Assert.True(collisions.DetectCollision(ball, ground));
+
+            // A segment drawn right to left, crossing a box's side.
+            var ridge = new Ground { Origin = Origin.TopLeft, CollisionShape = CollisionShapes.LineList };
+            ridge.AddPoint(new Location(100, 20));
+            ridge.AddPoint(new Location(10, 20));
+            var box = new Ball { Size = new Size(10, 20), Position = new PointF(35, 10), Origin = Origin.TopLeft, CollisionShape = CollisionShapes.Rectangle };
+            Assert.True(collisions.DetectCollision(box, ridge));
         }
 
         [Fact]
@@ -125,7 +171,7 @@ namespace MelvoTraGames.Tests
             IMenuComponent other = menus.Create("Other");
             main.AddMenu("Continue", 1);
             main.AddMenu("Other Menu", other);
-            main.AddMenu("Exit", 3);
+            IMenu exit = main.AddMenu("Exit", 3);
             other.AddMenu("Back", 4);
             IMenu chosen = null;
             main.MenuSelected += (s, e) => chosen = e.SelectedMenu;
@@ -141,6 +187,10 @@ namespace MelvoTraGames.Tests
 
             main.SelectByMenuId(1);
             Assert.Equal(0, chosen.MenuIndex);
+
+            exit.Enabled = false;
+            main.SelectByMenuId(3);
+            Assert.Equal("Continue", chosen.Text);
         }
     }
 }

@@ -10,6 +10,7 @@ using MelvoTra.Games.Drawing.Silverlight;
 using MelvoTra.Games.Silverlight.GameEngine;
 using MelvoTra.Games.StandardCollisions;
 using MelvoTra.Games.StandardInput;
+using MelvoTra.Games.StandardMenus;
 using MelvoTra.Games.StandardPhysics;
 using Xunit;
 using Keys = MelvoTra.Games.Keys;
@@ -102,6 +103,9 @@ namespace MelvoTraGames.Tests
             var canvas = new Canvas();
             var input = new InputManager(canvas, new DisplayManager(canvas, new Size(240, 320), new Size(480, 640), 96)) { RightSoftButton = "Exit" };
             var before = input.GetKeysState();
+            canvas.RaiseMouse("move", new Point(400, 620));
+            Assert.False(input.WasScreenTouched(before, new MelvoTra.Games.Rectangle(380, 600, 40, 30)));
+            canvas.RaiseKey(Key.Ctrl, true);
 
             canvas.RaiseKey(Key.Left, true);
             Assert.True(input.WasPressed(before, Keys.Left));
@@ -117,6 +121,27 @@ namespace MelvoTraGames.Tests
         }
 
         [Fact]
+        public void AMenuRowHeldDownIsChosenOnce()
+        {
+            var canvas = new Canvas();
+            var display = new DisplayManager(canvas, new Size(240, 320), new Size(480, 640), 96);
+            var menu = (MenuComponent)new MenuManager().Create("Menu");
+            menu.Display = display;
+            menu.InputManager = new InputManager(canvas, display);
+            menu.AddMenu("One", 1);
+            menu.AddMenu("Two", 2);
+            int chosen = 0;
+            menu.MenuSelected += (s, e) => chosen++;
+            menu.Show();
+
+            menu.Update(null);
+            canvas.RaiseMouse("down", new Point(240, 300));
+            for (int frame = 0; frame < 3; frame++) menu.Update(null);
+
+            Assert.Equal(1, chosen);
+        }
+
+        [Fact]
         public void SoundsLoadFromTheGamesResourcesAndPlay()
         {
             var engine = NewEngine();
@@ -125,9 +150,21 @@ namespace MelvoTraGames.Tests
             var audio = (IAudioManager)Activator.CreateInstance(Type.GetType("MelvoTra.Games.StandardAudio.AudioManager, MelvoTra.Games.StandardAudio"), engine);
 
             var blip = audio.LoadSound("Blip");
+            var played = new System.IO.StringWriter();
+            var error = Console.Error;
+            Console.SetError(played);
             blip.Play();
-
             Assert.Equal(MediaElementState.Playing, ((MediaElement)blip.AudioInformation).CurrentState);
+            blip.Pause();
+            blip.Play();
+            blip.Stop();
+            blip.Play();
+            Console.SetError(error);
+
+            // A pause resumes the clip, and a stop plays it again from its start.
+            string[] plays = played.ToString().Split('\n').Where(line => line.StartsWith("MediaElement:")).ToArray();
+            Assert.Equal(new[] { "MediaElement: resuming", plays[0] }, plays.Skip(1));
+            Assert.NotEqual("MediaElement: playing 0 bytes", plays[0].Trim());
             Assert.Throws<NullReferenceException>(() => { audio.LoadSound("Missing"); });
         }
 

@@ -48,13 +48,13 @@ namespace MelvoTra.Games.Drawables
             set
             {
                 // Reverses the getter: the top-left from value becomes the stored Position using
-                // the current Size.
+                // the new size.
                 switch (Origin)
                 {
                     case Drawables.Origin.Center:
                         Position = new PointF(
-                            value.Left + (Size.Width >> 1),
-                            value.Top + (Size.Height >> 1));
+                            value.Left + (value.Width >> 1),
+                            value.Top + (value.Height >> 1));
                         break;
                     default:
                         Position = new PointF(
@@ -62,9 +62,6 @@ namespace MelvoTra.Games.Drawables
                             value.Top);
                         break;
                 }
-                // Size is set after Position, so the centre offset uses the old Size. A resize
-                // together with a move under Center origin places the shape off by half the size
-                // change.
                 Size = new Size(value.Width, value.Height);
             }
         }

@@ -8,6 +8,8 @@ namespace MelvoTra.Games.Menus
         int MenuId { get; set; }
         int MenuIndex { get; set; }
         string Text { get; set; }
+        bool Enabled { get; set; }
+        bool Visible { get; set; }
         IMenuComponent MenuComponent { get; set; }
     }
 }

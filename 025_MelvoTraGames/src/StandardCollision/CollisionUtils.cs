@@ -99,8 +99,10 @@ namespace MelvoTra.Games.StandardCollision
             // Perpendicular distance from the point to the infinite line through p1 and p2: the
             // cross product divided by the line's length, in integer arithmetic. For a line from
             // (0,0) to (4,0) and the point (1,3), the result is |0*0 - 4*3| / 4 = 3. If p1 equals
-            // p2, the divisor is zero and the integer division throws.
-            return Math.Abs(pvx * lvy - lvx * pvy) / (int)Math.Sqrt(lvx * lvx + lvy * lvy);
+            // p2 there is no line, and the distance is to that point.
+            int length = (int)Math.Sqrt(lvx * lvx + lvy * lvy);
+            if (length == 0) return (int)Math.Sqrt(pvx * pvx + pvy * pvy);
+            return Math.Abs(pvx * lvy - lvx * pvy) / length;
         }
 
         public static bool SphereToLineListCollisionDetection(ISprite sphere1, ISprite lineList, ref Vector2 intersectionVector)
@@ -111,10 +113,10 @@ namespace MelvoTra.Games.StandardCollision
             int radius = sphere1.Size.Width >> 1;
             for (int i = 0; i < lineListShape.Points.Count - 1; i++)
             {
-                // Here the points are used without adding the shape's Position, and the distance
-                // is to the infinite line through each pair of points, not just the segment
-                // between them.
-                int distance = GetDistancePointToLine(sphere1.Position, lineListShape.Points[i], lineListShape.Points[i + 1]);
+                // The points are placed in world space by adding the shape's Position, as in the
+                // rectangle test; the distance is to the infinite line through each pair of
+                // points, not just the segment between them.
+                int distance = GetDistancePointToLine(sphere1.Position, lineListShape.Points[i].Add(lineListShape.Position.Point), lineListShape.Points[i + 1].Add(lineListShape.Position.Point));
                 if (radius > distance)
                 {
                     // On a hit, the reported vector is the direction of the segment that was
@@ -195,7 +197,7 @@ namespace MelvoTra.Games.StandardCollision
                         case CollisionShapes.Circle:
                             return RectToSphereCollisionDetection(sprite1, sprite2);
                         case CollisionShapes.SphereList:
-                            return SphereListToRectCollisionDetection(sprite1, sprite2);
+                            return SphereListToRectCollisionDetection(sprite2, sprite1);
                         case CollisionShapes.Square:
                             return RectToRectCollisionDetection(sprite1, sprite2);
                         case CollisionShapes.Lines:
@@ -208,11 +210,11 @@ namespace MelvoTra.Games.StandardCollision
                         case CollisionShapes.Circle:
                             return SphereToLineListCollisionDetection(sprite2, sprite1, ref intersection);
                         case CollisionShapes.SphereList:
-                            return SphereListToSphereListCollisionDetection(sprite1, sprite2);
+                            return SphereListToLineListCollisionDetection(sprite2, sprite1);
                         case CollisionShapes.Square:
                             return RectToLineListCollisionDetection(sprite2, sprite1, ref intersection);
                         case CollisionShapes.Lines:
-                            return LineListToLineListCollisionDetection(sprite1, sprite1);
+                            return LineListToLineListCollisionDetection(sprite1, sprite2);
                     }
                     break;
             }
@@ -221,10 +223,10 @@ namespace MelvoTra.Games.StandardCollision
 
         public static bool FindIntersection(Location p1, Location p2, Location p3, Location p4, ref Vector2 intersection)
         {
-            // Quick rejection before the line maths. Each segment's end coordinates are passed as
-            // the width and height of a box.
-            Rectangle recA = new Rectangle(p1.X, p1.Y, p2.X, p2.Y);
-            Rectangle recB = new Rectangle(p3.X, p3.Y, p4.X, p4.Y);
+            // Quick rejection before the line maths: the box around each segment, from its
+            // smaller end coordinates to its larger ones.
+            Rectangle recA = new Rectangle(Math.Min(p1.X, p2.X), Math.Min(p1.Y, p2.Y), Math.Abs(p2.X - p1.X), Math.Abs(p2.Y - p1.Y));
+            Rectangle recB = new Rectangle(Math.Min(p3.X, p4.X), Math.Min(p3.Y, p4.Y), Math.Abs(p4.X - p3.X), Math.Abs(p4.Y - p3.Y));
 
             if (!recA.IntersectsWith(recB))
                 return false;
