@@ -261,11 +261,15 @@ namespace BalloonCaptain
 
         void _landingZone_Collision(object sender, CollisionEventArgs e)
         {
-            _landingAudio.Play();
-            _score = _score + 20;
-            // A landed lander is frozen and hidden, which frees it for StartNextLander.
-            e.Sprite.IsStatic = true;
-            e.Sprite.IsVisible = false;
+            // Only the Collision type counts as a landing, as for the ground.
+            if (e.CollisionType == CollisionEventArgs.CollisionTypes.Collision)
+            {
+                _landingAudio.Play();
+                _score = _score + 20;
+                // A landed lander is frozen and hidden, which frees it for StartNextLander.
+                e.Sprite.IsStatic = true;
+                e.Sprite.IsVisible = false;
+            }
         }
 
         void _ground_Collision(object sender, CollisionEventArgs e)

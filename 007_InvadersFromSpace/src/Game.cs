@@ -233,7 +233,7 @@ namespace InvadersFromSpace
 					// at x = 15 + 2 * (16 + 4) = 55, and row 2 at y = 100 + 20 * 2 = 140.
 					invader.Position = new PointF((15 + (xtr * (invader.Size.Width + 4))), (INT_INVADER_TOP + (INT_INVADER_SPACING * ytr)));
 					invader.IsVisible = true;
-					invader.Force = new Vector2(INT_ENEMY_BULLET_SPEED, 0);
+					invader.Force = new Vector2(INT_ENEMY_SPEED, 0);
 				}
 			}
 		}

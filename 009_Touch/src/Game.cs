@@ -73,7 +73,7 @@ namespace Touch {
             foreach(TouchPoint point in Engine.InputManager.TouchPoints) {
                 if (point.State == TouchPoint.TouchLocationState.Pressed) {
                     ISpriteImage image = GetNextImage();
-                    if (image != null) {
+                    if (image != null && !shapes.ContainsKey(point.Id)) {
                         // A finger id is only added while it has no entry, since a second Pressed
                         // for the same id would throw on Add; when all four images are shown,
                         // extra fingers get no image and later moves and releases for them are

@@ -117,7 +117,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine
                     Dispatcher.BeginInvoke(() =>
                     {
                         DateTime curr = DateTime.Now;
-                        GameTime.Update((curr - start).Milliseconds);
+                        GameTime.Update((curr - start).TotalMilliseconds);
                         start = curr;
 
                         // While paused, physics and collisions stop, but the game, components and

@@ -13,8 +13,8 @@ namespace MelvoTra.Games.Silverlight.GameEngine
 
         public void Store(string key, string value)
         {
-            IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForAssembly();
             // CreateFile replaces any earlier value stored under the same key.
+            using (IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForAssembly())
             using (IsolatedStorageFileStream stream = iso.CreateFile(string.Format("{0}.txt", key)))
             {
                 using (StreamWriter sw = new StreamWriter(stream))
@@ -30,9 +30,9 @@ namespace MelvoTra.Games.Silverlight.GameEngine
         /// </summary>
         public string Get(string key, string defaultValue)
         {
-            IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForAssembly();
             try
             {
+                using (IsolatedStorageFile iso = IsolatedStorageFile.GetUserStoreForAssembly())
                 using (IsolatedStorageFileStream stream = iso.OpenFile(string.Format("{0}.txt", key), FileMode.Open, FileAccess.Read))
                 {
                     using (StreamReader sr = new StreamReader(stream))

@@ -224,6 +224,8 @@ namespace MelvoTra.Games.WM5
 
         public void Dispose()
         {
+            _graphics.Dispose();
+            _buffer.Dispose();
         }
 
         /// <summary>

@@ -47,9 +47,8 @@ namespace MelvoTra.Games.WM5
             // Reading Handle creates the native window here, on the thread that runs the
             // constructor.
             _hwnd = Form.Handle;
-            // The seed is seconds times minutes, so it is 0 during any minute 0 or second 0 and
-            // repeats often.
-            Randomizer = new Random(DateTime.Now.Second * DateTime.Now.Minute);
+            // Seeded from the clock's tick count, so each session gets its own sequence.
+            Randomizer = new Random();
             AssetFactory = new AssetFactory(this);
             Components = new List<IGameComponent>();
             ContentManager = new ContentManager(this);
@@ -225,8 +224,10 @@ namespace MelvoTra.Games.WM5
                                                        else Thread.Sleep(_wait);
                                                    }
 
-                                                   // Closing must run on the UI thread that owns the
-                                                   // form, hence Invoke.
+                                                   // The loop has ended, so no frame draws to the display
+                                                   // any more. Closing must run on the UI thread that owns
+                                                   // the form, hence Invoke.
+                                                   Display.Dispose();
                                                    Form.Invoke((ThreadStart) (() => Form.Close()));
                                                });
             gameThread.Start();
@@ -236,9 +237,7 @@ namespace MelvoTra.Games.WM5
 
         public void Exit()
         {
-            // The display is disposed before the loop sees _running false, so a frame already in
-            // progress may still draw to it.
-            Display.Dispose();
+            // The frame in progress still finishes; the loop disposes the display when it ends.
             _running = false;
         }
 

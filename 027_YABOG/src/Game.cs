@@ -294,8 +294,9 @@ namespace YABOG
         /// <param name="e">The <see cref="MelvoTra.Games.Drawables.CollisionEventArgs"/> instance containing the event data.</param>
         void _ball_Collision(object sender, CollisionEventArgs e)
         {
-            // Start events are skipped; every other collision event is handled.
-            if (e.CollisionType != CollisionEventArgs.CollisionTypes.Start)
+            // Only the start of a contact is handled; the events a contact raises after it, and
+            // border events, which carry no sprite, are skipped.
+            if (e.CollisionType == CollisionEventArgs.CollisionTypes.Start)
             {
                 switch (e.Sprite.CollisionCategory)
                 {

@@ -81,11 +81,13 @@ namespace MelvoTraGames.Tests
         [Fact]
         public void TouchShowsAnImageWhereTouchedMovesItAndHidesItOnRelease()
         {
-            string output = Host("Touch", "wait 3", "press 100 100", "wait 3", "dump", "move 200 300", "wait 3", "dump", "release 200 300", "wait 3", "dump", "key Q", "wait 5");
+            // The second press stands for one whose release was missed.
+            string output = Host("Touch", "wait 3", "press 100 100", "wait 3", "press 100 100", "wait 3", "dump", "move 200 300", "wait 3", "dump", "release 200 300", "wait 3", "dump", "key Q", "wait 5");
             string[] dumps = output.Split(new[] { "end" }, System.StringSplitOptions.None);
             Assert.Contains("Image left=60 top=60", dumps[0]);
             Assert.Contains("Image left=160 top=260", dumps[1]);
             Assert.DoesNotContain("Image", dumps[2]);
+            Assert.DoesNotContain("Unhandled Error", output);
             Assert.EndsWith("Game Over", output.Trim());
         }
 

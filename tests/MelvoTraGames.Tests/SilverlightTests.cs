@@ -92,6 +92,26 @@ namespace MelvoTraGames.Tests
             Assert.Equal(0, canvas.Children.Count);
         }
 
+        [Fact]
+        public void CentredShapesAndTextAndCirclesSitWhereTheirOriginSays()
+        {
+            var canvas = new Canvas();
+            var display = new DisplayManager(canvas, new Size(240, 320), new Size(480, 640), 96);
+            display.FillRectangle(new MelvoTra.Games.Rectangle(10, 60, 30, 6), MelvoTra.Games.Color.Red, MelvoTra.Games.Color.Red, 1, MelvoTra.Games.Drawables.Origin.Center);
+            display.FillCircle(new MelvoTra.Games.PointF(50, 100), 10, MelvoTra.Games.Color.Green, MelvoTra.Games.Color.White, 1);
+            display.Add(new MelvoTra.Games.Silverlight.GameEngine.Drawables.SpriteText { Scale = display.ScaleFactor, Position = new MelvoTra.Games.PointF(100, 120), Text = "Hi", Origin = MelvoTra.Games.Drawables.Origin.Center });
+            display.Render();
+
+            var rectangle = canvas.Children.OfType<System.Windows.Shapes.Rectangle>().Single();
+            Assert.Equal(new double[] { 20, 120, 60, 12 }, new[] { (double)rectangle.GetValue(Canvas.LeftProperty), (double)rectangle.GetValue(Canvas.TopProperty), rectangle.Width, rectangle.Height });
+            var circle = canvas.Children.OfType<System.Windows.Shapes.Ellipse>().Single();
+            Assert.Equal(new double[] { 100, 200, 40, 40 }, new[] { (double)circle.GetValue(Canvas.LeftProperty), (double)circle.GetValue(Canvas.TopProperty), circle.Width, circle.Height });
+            Assert.Equal(Colors(0, 255, 0), ((SolidColorBrush)circle.Fill).Color);
+            var text = canvas.Children.OfType<TextBlock>().Single();
+            Assert.Equal(200 - text.ActualWidth, (double)text.GetValue(Canvas.LeftProperty), 3);
+            Assert.Equal(240 - text.ActualHeight, (double)text.GetValue(Canvas.TopProperty), 3);
+        }
+
         static System.Windows.Media.Color Colors(byte r, byte g, byte b)
         {
             return System.Windows.Media.Color.FromArgb(255, r, g, b);
@@ -139,6 +159,19 @@ namespace MelvoTraGames.Tests
             for (int frame = 0; frame < 3; frame++) menu.Update(null);
 
             Assert.Equal(1, chosen);
+        }
+
+        [Fact]
+        public void AnImageShowsTheFrameItsIndexSelects()
+        {
+            var engine = NewEngine();
+            engine.Initialize(new Images.Game(engine));
+            var image = engine.ContentManager.LoadImage("HelloMelvoTraGF");
+            image.ImageIndex = image.AddImage(engine.ContentManager, "HelloMelvoTraGF");
+
+            image.Render(engine.Display);
+
+            Assert.Same(image.TextureList[1].TextureInformation, ((Image)image.DrawInformation).Source);
         }
 
         [Fact]

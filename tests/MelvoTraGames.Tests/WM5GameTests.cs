@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -67,17 +68,20 @@ namespace MelvoTraGames.Tests
         {
             var engine = InvadersFromSpace.WM5.Program.Create();
             bool pausedInPlay = true, pausedByMenu = false;
+            float invaderSpeed = 0;
             Run(engine, e =>
             {
                 Thread.Sleep(1000);
                 Key(e, Keys.Enter);
                 pausedInPlay = e.IsPaused;
+                invaderSpeed = ((System.Collections.Generic.List<MelvoTra.Games.Drawables.ISpriteImage>)Field(e, "_invaders")).Max(invader => System.Math.Abs(invader.Force.X));
                 Key(e, Keys.Escape);
                 pausedByMenu = e.IsPaused;
                 Key(e, Keys.Up);
                 Key(e, Keys.Enter);
             });
             Assert.False(pausedInPlay);
+            Assert.Equal(25, invaderSpeed);
             Assert.True(pausedByMenu);
             Assert.True(engine.Form.IsDisposed);
         }

@@ -109,6 +109,18 @@ namespace MelvoTraGames.Tests
         }
 
         [Fact]
+        public void CirclePointsFollowTheImageShown()
+        {
+            var image = new SpriteImage { CollisionShape = MelvoTra.Games.Drawables.CollisionShapes.Circle };
+            image.TextureList.Add(new Texture { TextureInformation = new Bitmap(10, 10) });
+            image.TextureList.Add(new Texture { TextureInformation = new Bitmap(30, 30) });
+
+            image.ImageIndex = 1;
+
+            Assert.Equal(15, System.Linq.Enumerable.Max(image.CollisionDetectionPoints, point => point.Y));
+        }
+
+        [Fact]
         public void KeysAreSeenAgainstASnapshotAndTheSoftBarReadsAsItsKeys()
         {
             using (var form = new Form { ClientSize = new System.Drawing.Size(240, 320) })
@@ -143,8 +155,11 @@ namespace MelvoTraGames.Tests
             var game = new CountingGame();
             engine.Initialize(game);
 
+            var clock = System.Diagnostics.Stopwatch.StartNew();
             Run(engine, _ => { });
 
+            // The game's exit closes the form, well before the run's time is up.
+            Assert.True(clock.Elapsed < TimeSpan.FromSeconds(10));
             Assert.Equal(10, game.Updates);
             Assert.True(game.Draws >= 9);
             Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, game.GameThread);

@@ -28,13 +28,15 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
         private ITexture _texture;
 
         /// <summary>
-        /// Size reads _texture, so the circle points must be built after _texture is set.
+        /// Size reads the texture at ImageIndex, so the circle points must be built after the
+        /// texture is in TextureList.
         /// </summary>
         public override void Load(IContentManager contentManager, string name)
         {
             // GetTexture throws if the asset is missing, so _texture is never null after this
-            // line.
+            // line. Like AddImage, Load adds the texture to TextureList.
             _texture = contentManager.GetTexture(name);
+            TextureList.Add(_texture);
             _image = new Image();
             _image.Source = _texture.TextureInformation as ImageSource;
             CollisionDetectionPoints.Clear();
@@ -82,8 +84,9 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
                     DrawInformation = null;
                 }
                 CollisionDetectionPoints.Clear();
+                base.ImageIndex = value;
                 // Circle points are rebuilt only when there are textures in the list. They use the
-                // current Size, which comes from _texture.
+                // new image's Size.
                 if(TextureList.Count > 0 && CollisionShape == CollisionShapes.Circle)
                 {
                     var angle = System.Math.PI / 4; //degree to rad for 45 degree
@@ -96,7 +99,6 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
                         CollisionDetectionPoints.Add(new Location(y, x));
                     }
                 }
-                base.ImageIndex = value;
             }
         }
 
@@ -120,7 +122,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
             // 64.
             get
             {
-                var image = _texture.TextureInformation as BitmapImage;
+                var image = Texture.TextureInformation as BitmapImage;
                 return new Size(image.PixelWidth * Scale.X, image.PixelHeight * Scale.Y);
             }
             set
@@ -149,6 +151,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
 
         public override void Render(IDisplay display)
         {
+            _image.Source = Texture.TextureInformation as ImageSource;
             DrawInformation = _image;
             // The scale here comes from Scale, while the centre offset at 531 uses the
             // already-scaled Size.

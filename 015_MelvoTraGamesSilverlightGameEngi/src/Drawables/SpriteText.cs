@@ -37,10 +37,9 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
 
             if (Origin == Origin.Center)
             {
-                // A TextBlock that has just been created and not yet laid out has an ActualHeight
-                // and ActualWidth of 0, so this offset can be zero on first render.
-                _textBlock.SetValue(Canvas.TopProperty, (double)(Position.Y - _textBlock.ActualHeight / 2));
-                _textBlock.SetValue(Canvas.LeftProperty, (double)(Position.X - _textBlock.ActualWidth / 2));
+                // The block is drawn scaled, so the offset is half its scaled size.
+                _textBlock.SetValue(Canvas.TopProperty, (double)(Position.Y - _textBlock.ActualHeight * Scale.Y / 2));
+                _textBlock.SetValue(Canvas.LeftProperty, (double)(Position.X - _textBlock.ActualWidth * Scale.X / 2));
             }
             else if (Origin == Origin.TopCenter)
             {

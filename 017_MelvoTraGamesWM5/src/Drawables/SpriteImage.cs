@@ -62,8 +62,9 @@ namespace MelvoTra.Games.WM5.Drawables
                     DrawInformation = null;
                 }
                 CollisionDetectionPoints.Clear();
-                // Points are worked out from Size while ImageIndex is still the old one, so they
-                // match the previous image's width.
+                base.ImageIndex = value;
+                // Points are worked out from Size once ImageIndex is the new one, so they match
+                // the new image's width.
                 if (TextureList.Count > 0
                     && CollisionShape == CollisionShapes.Circle)
                 {
@@ -74,7 +75,6 @@ namespace MelvoTra.Games.WM5.Drawables
                     for (float i = 0; i < 8; i++)
                         CollisionDetectionPoints.Add(new Location((System.Math.Sin(inc * i) * rad), (System.Math.Cos(inc * i) * rad)));
                 }
-                base.ImageIndex = value;
             }
         }
 
@@ -111,8 +111,11 @@ namespace MelvoTra.Games.WM5.Drawables
                 if (_rotation == value)
                     return;
                 _rotation = value;
-                // Clearing the cached draw data makes the rotated image be built again on the next
+                // Releasing the cached draw data makes the rotated image be built again on the next
                 // render.
+                var disp = this.DrawInformation as System.IDisposable;
+                if (disp != null)
+                    disp.Dispose();
                 this.DrawInformation = null;
             }
         }

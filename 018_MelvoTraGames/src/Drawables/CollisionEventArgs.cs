@@ -33,7 +33,7 @@ namespace MelvoTra.Games.Drawables
         {
             Border,
             Sprite,
-            Collision = Sprite, DynamicToDynamic = Sprite, ScreenMinimumHeight = Border, Start = Border
+            Collision = Sprite, DynamicToDynamic = Sprite, ScreenMinimumHeight = Border, Start = Sprite
         }
 
         public enum Border

@@ -143,11 +143,11 @@ namespace MelvoTra.Games.Drawing.Silverlight
         }
 
         /// <summary>
-        /// fillColor is not passed on, so the circle is drawn with a border only.
+        /// The circle is placed with Origin.TopLeft.
         /// </summary>
         public MelvoTra.Games.Drawables.ISpriteShape FillCircle(PointF position, int radius, Color fillColor, Color borderColor, int width)
         {
-            var shape = SpriteShape.CreateCircle(position, ScaleFactor, radius, borderColor, width);
+            var shape = SpriteShape.CreateCircle(position, ScaleFactor, radius, fillColor, borderColor, width, Origin.TopLeft);
             _sprites.Add(shape);
             _tempObjects.Add(shape);
             return shape;

@@ -82,7 +82,7 @@ namespace MelvoTra.Games.Silverlight.Drawing.Drawables
             return result;
         }
 
-        public static SpriteShape CreateCircle(PointF position, Vector2 scaleFactor, int radius, Color borderColor, int width, Origin origin)
+        public static SpriteShape CreateCircle(PointF position, Vector2 scaleFactor, int radius, Color fillColor, Color borderColor, int width, Origin origin)
         {
             SpriteShape result = new SpriteShape();
             result.Scale = scaleFactor;
@@ -96,21 +96,21 @@ namespace MelvoTra.Games.Silverlight.Drawing.Drawables
                 ellipse.Stroke = new SolidColorBrush(borderColor.GetMediaColor());
                 ellipse.StrokeThickness = width;
             }
-            // radius is used as the full width and height, so the ellipse spans radius pixels, not
-            // twice that.
-            ellipse.Width = radius;
-            ellipse.Height = radius;
-            if (origin == Origin.TopLeft)
+            if (fillColor != Color.Transparent)
+                ellipse.Fill = new SolidColorBrush(fillColor.GetMediaColor());
+            // The ellipse spans the diameter, and like the rectangle it is scaled onto the canvas.
+            ellipse.Width = 2 * radius * scaleFactor.X;
+            ellipse.Height = 2 * radius * scaleFactor.Y;
+            if (origin == Origin.Center)
             {
-                // Integer division: radius 5 gives an offset of 2.
-                ellipse.SetValue(Canvas.TopProperty, (double)(position.Y - radius / 2));
-                ellipse.SetValue(Canvas.LeftProperty, (double)(position.X - radius / 2));
+                // A centre origin shifts the ellipse by the radius.
+                ellipse.SetValue(Canvas.TopProperty, (double)((position.Y - radius) * scaleFactor.Y));
+                ellipse.SetValue(Canvas.LeftProperty, (double)((position.X - radius) * scaleFactor.X));
             }
             else
             {
-                // Other origins shift by the full radius.
-                ellipse.SetValue(Canvas.TopProperty, (double)(position.Y - radius));
-                ellipse.SetValue(Canvas.LeftProperty, (double)(position.X - radius));
+                ellipse.SetValue(Canvas.TopProperty, (double)(position.Y * scaleFactor.Y));
+                ellipse.SetValue(Canvas.LeftProperty, (double)(position.X * scaleFactor.X));
             }
             result.DrawInformation = ellipse;
             return result;
@@ -118,7 +118,7 @@ namespace MelvoTra.Games.Silverlight.Drawing.Drawables
 
         public static SpriteShape CreateCircle(PointF position, Vector2 scaleFactor, int radius, Color borderColor, int width)
         {
-            return CreateCircle(position, scaleFactor, radius, borderColor, width, Origin.TopLeft);
+            return CreateCircle(position, scaleFactor, radius, Color.Transparent, borderColor, width, Origin.TopLeft);
         }
 
         public override void Render(IDisplay display)
