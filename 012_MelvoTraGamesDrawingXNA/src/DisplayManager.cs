@@ -252,6 +252,8 @@ namespace MelvoTra.Games.DrawingXNA
 
         public void Dispose()
         {
+            if (spriteBatch != null)
+                spriteBatch.Dispose();
         }
     }
 }

@@ -45,7 +45,7 @@ namespace MelvoTra.Games.DrawingXNA
             int index = GetPixelIndex(x, y);
             // Only the flat index is bounds-checked, so an x at or past Width lands on the next
             // row instead of being dropped.
-            if (index > 0 && index < ByteArray.Length)
+            if (index >= 0 && index < ByteArray.Length)
                 ByteArray[index] = color;
         }
 

@@ -226,7 +226,7 @@ namespace MelvoTra.Games.ZuneHD
             }
 
             if (EnableDiagnostics)
-                Display.DrawText(DiagnosticsLocation, String.Format("FPS: {0}", gameTime.ElapsedGameTime.Milliseconds), DefaultFont, DiagnosticsFontColor);
+                Display.DrawText(DiagnosticsLocation, String.Format("FPS: {0:0}", 1000 / gameTime.ElapsedGameTime.TotalMilliseconds), DefaultFont, DiagnosticsFontColor);
 
             // Runs after game, input and component draws so everything they queued is rendered
             // together.

@@ -56,7 +56,7 @@ namespace MelvoTra.Games.StandardInput
             _rightSoftbuttonRectangle = new Rectangle(_leftSoftbuttonRectangle.Width, _leftSoftbuttonRectangle.Top, _leftSoftbuttonRectangle.Width,_leftSoftbuttonRectangle.Height);
 
             _rectangle = new MenuBar();
-            _rectangle.Origin = Origin.BottomLeft;
+            _rectangle.Origin = Origin.TopLeft;
             _rectangle.Scale = displayManager.ScaleFactor;
             _rectangle.Position = new PointF(0,displayManager.TargetSize.Height-INT_MENU_BAR_HEIGHT);
             _rectangle.Size = new Size(displayManager.TargetSize.Width, INT_MENU_BAR_HEIGHT);

@@ -72,13 +72,13 @@ namespace MelvoTra.Games.DrawingXNA.Drawables
             //render the borders into the Colors array
             for (int x = 0; x < shape.Size.Width; x++)
             {
-                // BorderWidth rows are painted from the top edge, and the same number from Height
-                // - 2 upward at the bottom. A BorderWidth larger than the height gives an index
-                // outside the array.
+                // BorderWidth rows are painted from the top edge, and the same number from the
+                // bottom row upward. A BorderWidth larger than the height gives an index outside
+                // the array.
                 for (int i = 0; i < shape.BorderWidth; i++)
                 {
                     Colors[x + i * shape.Size.Width] = shape.BorderColor.GetXNAColor();
-                    Colors[x + (shape.Size.Height - 2 - i) * shape.Size.Width] = shape.BorderColor.GetXNAColor();
+                    Colors[x + (shape.Size.Height - 1 - i) * shape.Size.Width] = shape.BorderColor.GetXNAColor();
                 }
             }
             // Side borders skip the first and last rows, which the horizontal pass has already
@@ -127,9 +127,8 @@ namespace MelvoTra.Games.DrawingXNA.Drawables
 
         public static double FPart(double x)
         {
-            // The result uses rounding, not truncation, so it lies between -0.5 and 0.5.
-            // FPart(2.3) is 0.3, while FPart(2.7) is -0.3.
-            return x - Math.Round(x);
+            // The fractional part, between 0 and 1: FPart(2.3) is 0.3 and FPart(2.7) is 0.7.
+            return x - Math.Floor(x);
         }
 
         public static double RFPart(double x)
@@ -284,10 +283,10 @@ namespace MelvoTra.Games.DrawingXNA.Drawables
         }
 
         /// <summary>
-        /// Midpoint ellipse with radii r1 (horizontal) and r2 (vertical) around (xc,yc). It plots
-        /// the four symmetric points each step.
+        /// Midpoint ellipse with radii r1 (horizontal) and r2 (vertical) around (xc,yc) in a texture
+        /// rowWidth pixels wide. It plots the four symmetric points each step.
         /// </summary>
-        public static void DrawEllipse(XnaColor[] colors, XnaColor borderColor, int xc, int yc, int r1, int r2)
+        public static void DrawEllipse(XnaColor[] colors, XnaColor borderColor, int xc, int yc, int r1, int r2, int rowWidth)
         {
             int x = 0;
             int y = r2;
@@ -295,14 +294,11 @@ namespace MelvoTra.Games.DrawingXNA.Drawables
             int r2Squared = r2 * r2;
             int d1 = r1Squared * (1 - 2 * r2) + 2 * r2Squared;
             int d2 = r2Squared - 2 * r1Squared * (2 * r2 - 1);
-            // The row width is taken as 2 * xc. This matches the texture width only when the width
-            // is even. For width 21, xc is 10 and the rows would be indexed 20 wide.
-            int centerWidth = xc * 2;
 
-            colors[GetColorIndex(xc - x, yc - y, centerWidth)] = borderColor;
-            colors[GetColorIndex(xc + x, yc + y, centerWidth)] = borderColor;
-            colors[GetColorIndex(xc - x, yc + y, centerWidth)] = borderColor;
-            colors[GetColorIndex(xc + x, yc - y, centerWidth)] = borderColor;
+            colors[GetColorIndex(xc - x, yc - y, rowWidth)] = borderColor;
+            colors[GetColorIndex(xc + x, yc + y, rowWidth)] = borderColor;
+            colors[GetColorIndex(xc - x, yc + y, rowWidth)] = borderColor;
+            colors[GetColorIndex(xc + x, yc - y, rowWidth)] = borderColor;
 
             do
             {
@@ -328,16 +324,18 @@ namespace MelvoTra.Games.DrawingXNA.Drawables
                     y--;
                 }
 
-                colors[GetColorIndex(xc - x, yc - y, centerWidth)] = borderColor;
-                colors[GetColorIndex(xc + x, yc + y, centerWidth)] = borderColor;
-                colors[GetColorIndex(xc - x, yc + y, centerWidth)] = borderColor;
-                colors[GetColorIndex(xc + x, yc - y, centerWidth)] = borderColor;
+                colors[GetColorIndex(xc - x, yc - y, rowWidth)] = borderColor;
+                colors[GetColorIndex(xc + x, yc + y, rowWidth)] = borderColor;
+                colors[GetColorIndex(xc - x, yc + y, rowWidth)] = borderColor;
+                colors[GetColorIndex(xc + x, yc - y, rowWidth)] = borderColor;
 
             } while (y > 0);
         }
 
         public static Texture2D CreateEllipseTexture(SpriteBatch spriteBatch, ISpriteShape shape)
         {
+            // XNA cannot create a texture with a zero dimension, as for rectangles.
+            if (shape.Size.Width == 0 || shape.Size.Height == 0) return null;
             Texture2D tex = new Texture2D(spriteBatch.GraphicsDevice, shape.Size.Width, shape.Size.Height, 1, TextureUsage.None, SurfaceFormat.Color);
             XnaColor[] Colors = new XnaColor[shape.Size.Width * shape.Size.Height];
             int xc = shape.Size.Width / 2;
@@ -349,7 +347,7 @@ namespace MelvoTra.Games.DrawingXNA.Drawables
 
             // Each extra ring shrinks both radii by one, which thickens the border inward.
             for (int i = 0; i < shape.BorderWidth; i++)
-                DrawEllipse(Colors, shape.BorderColor.GetXNAColor(), xc, yc, internalWidth - i, internalHeight - i);
+                DrawEllipse(Colors, shape.BorderColor.GetXNAColor(), xc, yc, internalWidth - i, internalHeight - i, shape.Size.Width);
 
             FillTexture(shape, Colors);
 

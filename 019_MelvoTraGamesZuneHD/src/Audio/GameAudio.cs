@@ -61,13 +61,12 @@ namespace MelvoTra.Games.ZuneHD.Audio
         }
 
         /// <summary>
-        /// Disposes the shared SoundEffect, which the XNA content manager may still hand out to
-        /// other loads of the same name.
+        /// Lets go of the SoundEffect without disposing it: the XNA content manager hands the same
+        /// one to every load of that name and releases it when it unloads.
         /// </summary>
         public void Dispose()
         {
-            if (AudioInformation is IDisposable)
-                (AudioInformation as IDisposable).Dispose();
+            _soundEffect = null;
         }
     }
 }
