@@ -42,7 +42,7 @@ namespace Images
             var maxSize = new MelvoTra.Games.Size((int)engine.Width, (int)engine.Height);
 
             // Order matters here: the input manager takes the display, so the display has to be
-            // assigned first. The last argument is 96.
+            // assigned first. 96 is the screen's dots per inch.
             engine.Display = new MelvoTra.Games.Drawing.Silverlight.DisplayManager(engine, initialSize, maxSize, 96);
             engine.InputManager = new MelvoTra.Games.StandardInput.InputManager(engine, engine.Display);
             engine.PhysicsManager = new MelvoTra.Games.StandardPhysics.PhysicsManager();

@@ -105,8 +105,8 @@ namespace Images
         /// <param name="gameTime">The time which has elapsed since the last call to Draw.</param>
         public void Draw(GameTime gameTime)
         {
-            // The image is added on every Draw call, which suggests the display gathers its
-            // drawables again each frame.
+            // The display clears its drawables after each frame, so the image is added on every
+            // Draw call.
             Engine.Display.Add(_helloMelvoTraGFImage);
         }
 
