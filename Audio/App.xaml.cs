@@ -6,11 +6,7 @@ using System.Windows.Input;
 using MelvoTra.Games;
 using MelvoTra.Games.Drawing;
 using MelvoTra.Games.Drawing.Silverlight;
-
-
-
 using MelvoTra.Games.Silverlight.GameEngine;
-
 using MelvoTra.Games.StandardAudio;
 using MelvoTra.Games.Audio;
 
@@ -31,36 +27,36 @@ namespace Audio
     }
     private void Application_Startup(object sender, StartupEventArgs e)
     {
-      GameEngine Engine = new GameEngine();
+      GameEngine engine = new GameEngine();
 
       // The game draws in a 240x320 target space, and the display manager scales it to the 480x640
       // device surface, a factor of 2 on each axis.
       MelvoTra.Games.Size targetSize = new MelvoTra.Games.Size(240, 320);
 
-      Engine.Width = 480;
-      Engine.Height = 640;
+      engine.Width = 480;
+      engine.Height = 640;
 
       // The device size is taken from the engine dimensions, so these two values must be set
       // first.
-      MelvoTra.Games.Size deviceSize = new MelvoTra.Games.Size((int)Engine.Width, (int)Engine.Height);
+      MelvoTra.Games.Size deviceSize = new MelvoTra.Games.Size((int)engine.Width, (int)engine.Height);
 
-      Engine.Display = new DisplayManager(Engine, targetSize, deviceSize, 96);
-      Engine.InputManager = new MelvoTra.Games.StandardInput.InputManager(Engine, Engine.Display);
+      engine.Display = new DisplayManager(engine, targetSize, deviceSize, 96);
+      engine.InputManager = new MelvoTra.Games.StandardInput.InputManager(engine, engine.Display);
 
-      Engine.PhysicsManager = new MelvoTra.Games.StandardPhysics.PhysicsManager();
-      Engine.CollisionManager = new MelvoTra.Games.StandardCollisions.CollisionManager(targetSize);
-      Engine.AudioManager = new MelvoTra.Games.StandardAudio.AudioManager(Engine);
-      Engine.MenuManager = new MelvoTra.Games.StandardMenus.MenuManager();
+      engine.PhysicsManager = new MelvoTra.Games.StandardPhysics.PhysicsManager();
+      engine.CollisionManager = new MelvoTra.Games.StandardCollisions.CollisionManager(targetSize);
+      engine.AudioManager = new MelvoTra.Games.StandardAudio.AudioManager(engine);
+      engine.MenuManager = new MelvoTra.Games.StandardMenus.MenuManager();
 
-      Game game = new Game(Engine);
+      Game game = new Game(engine);
 
-      Engine.Initialize(game);
+      engine.Initialize(game);
 
       // The engine becomes the root visual before Start, so the game is shown as soon as it begins
       // running.
-      this.RootVisual = Engine;
+      this.RootVisual = engine;
 
-      Engine.Start();
+      engine.Start();
     }
 
     private void Application_Exit(object sender, EventArgs e)
