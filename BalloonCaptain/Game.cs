@@ -167,28 +167,28 @@ namespace BalloonCaptain
             {
                 // The order of these images sets the ImageIndex values used elsewhere: 0 is
                 // "Lander2" (not selected), 1 is "Lander" (selected), 2 is "Explosion".
-                var s = Engine.ContentManager.LoadImage("Lander2");
-                s.AddImage(Engine.ContentManager, "Lander");
-                s.AddImage(Engine.ContentManager, "Explosion");
+                var lander = Engine.ContentManager.LoadImage("Lander2");
+                lander.AddImage(Engine.ContentManager, "Lander");
+                lander.AddImage(Engine.ContentManager, "Explosion");
 
-                s.Position = new PointF(120, 50);
+                lander.Position = new PointF(120, 50);
 
-                s.Mass = 1.0;
-                s.CoefRestitution = 0.9f;
-                s.IsStatic = false;
-                s.AffectedByGravity = true;
-                s.ColorKey = Color.White;
+                lander.Mass = 1.0;
+                lander.CoefRestitution = 0.9f;
+                lander.IsStatic = false;
+                lander.AffectedByGravity = true;
+                lander.ColorKey = Color.White;
 
                 // Cat1 is the landing zone and Cat2 is the ground, so a lander gets events from
                 // both.
-                s.CanCollidesWithList.Add(CollisionCategory.Cat1);
-                s.CanCollidesWithList.Add(CollisionCategory.Cat2);
+                lander.CanCollidesWithList.Add(CollisionCategory.Cat1);
+                lander.CanCollidesWithList.Add(CollisionCategory.Cat2);
 
-                s.IsVisible = false;
-                s.IsStatic = false;
-                Engine.PhysicsManager.Add(s);
-                Engine.CollisionManager.Add(s);
-                _landers.Add(s);
+                lander.IsVisible = false;
+                lander.IsStatic = false;
+                Engine.PhysicsManager.Add(lander);
+                Engine.CollisionManager.Add(lander);
+                _landers.Add(lander);
             }
 
             _splashScreen = Engine.ContentManager.LoadImage("SplashScreen");
@@ -215,18 +215,18 @@ namespace BalloonCaptain
 
         private void StartLander(int landerIndex)
         {
-            var sl = _landers[landerIndex];
+            var lander = _landers[landerIndex];
 
-            sl.Position = new PointF(Engine.Randomizer.Next(200) + 20, 50);
-            sl.Force = MelvoTra.Games.Vector2.Zero;
-            sl.IsVisible = true;
-            sl.IsStatic = false;
+            lander.Position = new PointF(Engine.Randomizer.Next(200) + 20, 50);
+            lander.Force = MelvoTra.Games.Vector2.Zero;
+            lander.IsVisible = true;
+            lander.IsStatic = false;
 
             // Only a lander started while none is selected takes control. After a reset that is
             // the first one started; later ones wait for Enter.
             if (_lander == null)
             {
-                _lander = sl;
+                _lander = lander;
                 _landerIndex = landerIndex;
                 _lander.ImageIndex = 1;
             }
@@ -295,7 +295,7 @@ namespace BalloonCaptain
                 // Copy the index now, because Enter can move _landerIndex to another lander during
                 // the delay below, and the thread must hide the lander that actually crashed.
                 var crashedLanderIndex = _landerIndex;
-                ThreadStart ts = () =>
+                ThreadStart hideLander = () =>
                     {
                         // Runs on its own thread so Update keeps going while the explosion image
                         // stays up for 1.5 s; then the lander is hidden and set back to image 1,
@@ -304,7 +304,7 @@ namespace BalloonCaptain
                         _landers[crashedLanderIndex].IsVisible = false;
                         _landers[crashedLanderIndex].ImageIndex = 1;
                     };
-                new System.Threading.Thread(ts).Start();
+                new System.Threading.Thread(hideLander).Start();
             }
         }
 
