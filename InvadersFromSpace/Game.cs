@@ -38,7 +38,7 @@ namespace InvadersFromSpace
 		const int INT_CONCURRENT_BULLETS = 3;
 		const int INT_INVADER_TOP = 100; // measured in pixels from top.
 		const int INT_INVADER_ROWS = 3;  // Total number in rows across
-		const int INT_INVADER_COLUMNS = 8;  // Total number in columss down
+		const int INT_INVADER_COLUMNS = 8;  // Total number in columns down
 		const int INT_INVADER_SPACING = 20;
 
 		const int INT_ENEMY_BULLET_SPEED = 40;
@@ -60,7 +60,7 @@ namespace InvadersFromSpace
 
 		ISpriteImage _ship;
 		ISpriteImage _bullet;
-		ISpriteImage _spashImage;
+		ISpriteImage _splashImage;
 
 		IGameAudio _bulletLaunch;
 		IGameAudio _explosion;
@@ -212,26 +212,26 @@ namespace InvadersFromSpace
 		private void ResetEnemies()
 		{
 			// Hides any enemy shots still in flight so none carry into the new wave.
-			foreach (var invader in _enemyBullets)
+			foreach (var enemyBullet in _enemyBullets)
 			{
-				invader.IsVisible = false;
-				invader.Position = new PointF(0, 0);
+				enemyBullet.IsVisible = false;
+				enemyBullet.Position = new PointF(0, 0);
 			}
 			// Add/Configure Invaders
-			for (int ytr = 0; ytr < INT_INVADER_ROWS; ytr++)
+			for (int row = 0; row < INT_INVADER_ROWS; row++)
 			{
-				for (int xtr = 0; xtr < INT_INVADER_COLUMNS; xtr++)
+				for (int column = 0; column < INT_INVADER_COLUMNS; column++)
 				{
 					// Invaders sit row by row in the flat list LoadInvaders fills, so row 1,
 					// column 3 is index 1 * 8 + 3 = 11. LoadInvaders must have run first, leaving
 					// at least ROWS * COLUMNS (24) sprites.
-					ISpriteImage invader = _invaders[ytr * INT_INVADER_COLUMNS + xtr];
+					ISpriteImage invader = _invaders[row * INT_INVADER_COLUMNS + column];
 					// Clears collision state left from the last wave before the invader is shown
 					// again.
 					invader.CollisionList.Clear();
 					// Same layout formula as LoadInvaders. With an invader 16 wide, column 2 lands
 					// at x = 15 + 2 * (16 + 4) = 55, and row 2 at y = 100 + 20 * 2 = 140.
-					invader.Position = new PointF((15 + (xtr * (invader.Size.Width + 4))), (INT_INVADER_TOP + (INT_INVADER_SPACING * ytr)));
+					invader.Position = new PointF((15 + (column * (invader.Size.Width + 4))), (INT_INVADER_TOP + (INT_INVADER_SPACING * row)));
 					invader.IsVisible = true;
 					invader.Force = new Vector2(INT_ENEMY_SPEED, 0);
 				}
@@ -241,30 +241,30 @@ namespace InvadersFromSpace
 		private void LoadEnemyBullets()
 		{
 			// Add Enemy Bullets
-			for (int xtr = 0; xtr < INT_INVADER_ROWS; xtr++)
+			for (int row = 0; row < INT_INVADER_ROWS; row++)
 			{
 				// One enemy bullet per invader row, so no more than 3 enemy shots can be on screen
 				// at once.
-				ISpriteImage enemy = Engine.ContentManager.LoadImage("EnemyBullet.png");
-				enemy.IsVisible = false;
-				enemy.Collision += enemyBulletCollide;
+				ISpriteImage enemyBullet = Engine.ContentManager.LoadImage("EnemyBullet.png");
+				enemyBullet.IsVisible = false;
+				enemyBullet.Collision += enemyBulletCollide;
 				// Category2 is the ship's category (see LoadShip), so a Collision here means the
 				// ship was hit.
-				enemy.CanCollidesWithList.Add(CollisionCategory.Category2);
-				_enemyBullets.Add(enemy);
-				Engine.PhysicsManager.Add(enemy);
-				Engine.CollisionManager.Add(enemy);
+				enemyBullet.CanCollidesWithList.Add(CollisionCategory.Category2);
+				_enemyBullets.Add(enemyBullet);
+				Engine.PhysicsManager.Add(enemyBullet);
+				Engine.CollisionManager.Add(enemyBullet);
 			}
 		}
 		private void LoadInvaders()
 		{
 			// Load Invaders
-			for (int ytr = 0; ytr < INT_INVADER_ROWS; ytr++)
+			for (int row = 0; row < INT_INVADER_ROWS; row++)
 			{
-				for (int xtr = 0; xtr < INT_INVADER_COLUMNS; xtr++)
+				for (int column = 0; column < INT_INVADER_COLUMNS; column++)
 				{
 					ISpriteImage invader = Engine.ContentManager.LoadImage("Invader1.png");
-					invader.Position = new PointF((15 + (xtr * (invader.Size.Width + 4))), (INT_INVADER_TOP + (INT_INVADER_SPACING * ytr)));
+					invader.Position = new PointF((15 + (column * (invader.Size.Width + 4))), (INT_INVADER_TOP + (INT_INVADER_SPACING * row)));
 					invader.Force = new Vector2(INT_ENEMY_SPEED, 0);
 					// Category1 is the category the player's bullet can collide with.
 					invader.CollisionCategory = CollisionCategory.Category1;
@@ -284,7 +284,7 @@ namespace InvadersFromSpace
 			// the bullet with the ship, while Force is Zero.
 			_bullet.ApplyForce(new Vector2(0, -(INT_SHIP_BULLET_SPEED)));
 			_bulletLaunch.Play();
-			Engine.Vibrate(INT_INVADER_SPACING);
+			Engine.Vibrate(20);
 		}
 		private void ResetBullet()
 		{
@@ -315,8 +315,8 @@ namespace InvadersFromSpace
 		/// </summary>
 		public void LoadContent()
 		{
-			_spashImage = Engine.ContentManager.LoadImage("Splash.png");
-			_spashImage.Position = new PointF(120, 160);
+			_splashImage = Engine.ContentManager.LoadImage("Splash.png");
+			_splashImage.Position = new PointF(120, 160);
 
 			LoadShip();
 
@@ -369,7 +369,7 @@ namespace InvadersFromSpace
 					e.Sprite.IsVisible = false;
 					e.Sprite.Force = Vector2.Zero;
 					_score += 20;
-					Engine.Vibrate(INT_INVADER_SPACING);
+					Engine.Vibrate(20);
 					_explosion.Play();
 					break;
 			}
@@ -412,14 +412,14 @@ namespace InvadersFromSpace
 						_mainMenu.Reset();
 						_mainMenu.Show();
 					}
-					if (Engine.InputManager.IsPressed(_lastState, Keys.Left, INT_INVADER_SPACING))
+					if (Engine.InputManager.IsPressed(_lastState, Keys.Left, 20))
 					{
 						_ship.Move(new Vector2(-INT_SHIP_MOVEMENT, 0));
 						// only move bullet if not in flight
 						if (_bullet.Force == Vector2.Zero)
 							_bullet.Position = new PointF(_ship.Position.X, _bullet.Position.Y);
 					}
-					if (Engine.InputManager.IsPressed(_lastState, Keys.Right, INT_INVADER_SPACING))
+					if (Engine.InputManager.IsPressed(_lastState, Keys.Right, 20))
 					{
 						_ship.Move(new Vector2(INT_SHIP_MOVEMENT, 0));
 						// only move bullet if not in flight
@@ -516,7 +516,7 @@ namespace InvadersFromSpace
 			switch (_gameState)
 			{
 				case GameStates.StartUp:
-					Engine.Display.Add(_spashImage);
+					Engine.Display.Add(_splashImage);
 					break;
 				case GameStates.Active:
 					Engine.Display.DrawText(new PointF(2, 3), string.Format("Score {0}", _score), Engine.DefaultFont, Color.White);
