@@ -9,7 +9,7 @@ namespace Collisions
     {
         private IGameEngine _engine;
         private ISpriteImage[] _balls;
-        private int numbBalls = 4;
+        private int _ballCount = 4;
         private IInputManager _lastState;
 
         #region Constructor
@@ -43,8 +43,8 @@ namespace Collisions
 
         public void LoadContent()
         {
-            _balls = new ISpriteImage[numbBalls];
-            for (int i = 0; i < numbBalls; i++)
+            _balls = new ISpriteImage[_ballCount];
+            for (int i = 0; i < _ballCount; i++)
             {
                 ISpriteImage ball = Engine.ContentManager.LoadImage("Ball");
                 // Balls start 35 units apart in a row at height 30; for a ball 20 wide, x is 10,
