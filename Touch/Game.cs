@@ -11,8 +11,8 @@ namespace Touch {
         private ISpriteImage _moveableImage2;
         private ISpriteImage _moveableImage3;
         private ISpriteImage _moveableImage4;
-        private IGameEngine engine = null;
-        private Dictionary<int, ISpriteImage> shapes = new Dictionary<int, ISpriteImage>();
+        private IGameEngine _engine = null;
+        private Dictionary<int, ISpriteImage> _imagesByTouchId = new Dictionary<int, ISpriteImage>();
 
         public Game(IGameEngine engine) {
             Engine = engine;
@@ -73,25 +73,25 @@ namespace Touch {
             foreach(TouchPoint point in Engine.InputManager.TouchPoints) {
                 if (point.State == TouchPoint.TouchLocationState.Pressed) {
                     ISpriteImage image = GetNextImage();
-                    if (image != null && !shapes.ContainsKey(point.Id)) {
+                    if (image != null && !_imagesByTouchId.ContainsKey(point.Id)) {
                         // A finger id is only added while it has no entry, since a second Pressed
                         // for the same id would throw on Add; when all four images are shown,
                         // extra fingers get no image and later moves and releases for them are
                         // ignored.
-                        shapes.Add(point.Id, image);
+                        _imagesByTouchId.Add(point.Id, image);
                         image.UnscaledPosition = new PointF(point.Position.X, point.Position.Y);
                         image.IsVisible = true;
                     }
                 } else if (point.State == TouchPoint.TouchLocationState.Moved) {
                     //find it
-                    if (shapes.ContainsKey(point.Id))
-                        shapes[point.Id].UnscaledPosition = new PointF(point.Position.X, point.Position.Y);
+                    if (_imagesByTouchId.ContainsKey(point.Id))
+                        _imagesByTouchId[point.Id].UnscaledPosition = new PointF(point.Position.X, point.Position.Y);
                 } else if (point.State == TouchPoint.TouchLocationState.Released) {
                     // Hiding the image and removing the id together both frees the image for the
                     // next press and stops later moves for a reused id from moving it.
-                    if (shapes.ContainsKey(point.Id)) {
-                        shapes[point.Id].IsVisible = false;
-                        shapes.Remove(point.Id);
+                    if (_imagesByTouchId.ContainsKey(point.Id)) {
+                        _imagesByTouchId[point.Id].IsVisible = false;
+                        _imagesByTouchId.Remove(point.Id);
                     }
                 }
             }
@@ -104,10 +104,10 @@ namespace Touch {
 		public void Draw(GameTime gameTime) {
             // All four images are added every frame, visible or not; hidden ones are told apart
             // only by IsVisible.
-            engine.Display.Add(_moveableImage1);
-            engine.Display.Add(_moveableImage2);
-            engine.Display.Add(_moveableImage3);
-            engine.Display.Add(_moveableImage4);
+            _engine.Display.Add(_moveableImage1);
+            _engine.Display.Add(_moveableImage2);
+            _engine.Display.Add(_moveableImage3);
+            _engine.Display.Add(_moveableImage4);
         }
 
         public bool CanExit() {
@@ -115,10 +115,10 @@ namespace Touch {
 		}
         public IGameEngine Engine {
             get {
-                return engine;
+                return _engine;
             }
             set {
-                engine = value;
+                _engine = value;
             }
         }
     }
