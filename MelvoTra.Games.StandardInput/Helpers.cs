@@ -9,8 +9,8 @@ namespace MelvoTra.Games.StandardInput
     public static class Helpers
     {
         /// <summary>
-        /// Only the listed keys map; every other key throws, and this runs inside the canvas
-        /// KeyDown and KeyUp handlers, so an unmapped key raises an exception from the event.
+        /// Only the listed keys map; every other key reads as Keys.None. This runs inside the
+        /// canvas KeyDown and KeyUp handlers.
         /// </summary>
         public static Keys GetMelvoTraKey(this System.Windows.Input.Key key)
         {

@@ -69,21 +69,18 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 		        switch (touchPoint.Action)
 		        {
 		            case System.Windows.Input.TouchAction.Down:
-		                var tp = new MelvoTra.Games.Inputs.TouchPoint(touchPoint.TouchDevice.Id,
+		                TouchPoints.Add(new MelvoTra.Games.Inputs.TouchPoint(touchPoint.TouchDevice.Id,
 		                                                         (float) touchPoint.Position.X,
 		                                                         (float) touchPoint.Position.Y, 0,
-		                                                         TouchPoint.TouchLocationState.Pressed);
-		                TouchPoints.Add(tp);
+		                                                         TouchPoint.TouchLocationState.Pressed));
 		                break;
 		            case System.Windows.Input.TouchAction.Move:
-		                var tpp = new MelvoTra.Games.Inputs.TouchPoint(touchPoint.TouchDevice.Id, (float) touchPoint.Position.X,
-		                                     (float) touchPoint.Position.Y, 0, TouchPoint.TouchLocationState.Moved);
-		                TouchPoints.Add(tpp);
+		                TouchPoints.Add(new MelvoTra.Games.Inputs.TouchPoint(touchPoint.TouchDevice.Id, (float) touchPoint.Position.X,
+		                                     (float) touchPoint.Position.Y, 0, TouchPoint.TouchLocationState.Moved));
 		                break;
 		            case System.Windows.Input.TouchAction.Up:
-		                var tpt = new MelvoTra.Games.Inputs.TouchPoint(touchPoint.TouchDevice.Id, (float) touchPoint.Position.X,
-		                                     (float) touchPoint.Position.Y, 0, TouchPoint.TouchLocationState.Released);
-		                TouchPoints.Add(tpt);
+		                TouchPoints.Add(new MelvoTra.Games.Inputs.TouchPoint(touchPoint.TouchDevice.Id, (float) touchPoint.Position.X,
+		                                     (float) touchPoint.Position.Y, 0, TouchPoint.TouchLocationState.Released));
 		                break;
 		        }
 		    }
@@ -98,8 +95,7 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 			// Tracking the pointer while moving keeps the rectangle test in WasScreenTouched
 			// current during a drag.
 			_clickPoint = new Location(point.X, point.Y);
-           var tp = new MelvoTra.Games.Inputs.TouchPoint(1, (float)point.X, (float)point.Y, 1, TouchPoint.TouchLocationState.Moved);
-            TouchPoints.Add(tp);
+            TouchPoints.Add(new MelvoTra.Games.Inputs.TouchPoint(1, (float)point.X, (float)point.Y, 1, TouchPoint.TouchLocationState.Moved));
 		}
 
 		void _hostControl_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -315,15 +311,15 @@ using TouchPoint=MelvoTra.Games.Inputs.TouchPoint;
 		/// </summary>
 		private IInputManager Clone()
 		{
-			InputManager im = new InputManager();
+			InputManager copy = new InputManager();
 			_keyAccess.WaitOne();
 			// New KeyPressInfo objects keep the original start time, so debouncing on the copy
 			// does not touch the live entries.
-			foreach (var kp in _keysDown) im._keysDown.Add(kp.Key, new MelvoTra.Games.Inputs.KeyPressInfo(kp.Value.Key, kp.Value.Start));
-			im.IsMouseUp = IsMouseUp;
-			im._clickPoint = _clickPoint; 
+			foreach (var keyDown in _keysDown) copy._keysDown.Add(keyDown.Key, new MelvoTra.Games.Inputs.KeyPressInfo(keyDown.Value.Key, keyDown.Value.Start));
+			copy.IsMouseUp = IsMouseUp;
+			copy._clickPoint = _clickPoint; 
 			_keyAccess.Set();
-			return im;
+			return copy;
 		}
 
 		public IInputManager GetKeysState()
