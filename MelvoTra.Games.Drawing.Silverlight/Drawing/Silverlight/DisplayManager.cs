@@ -17,7 +17,7 @@ namespace MelvoTra.Games.Drawing.Silverlight
     public class DisplayManager : IDisplay, IDisposable
     {
         private Canvas _host;
-        private AutoResetEvent _keyAccess;
+        private AutoResetEvent _listAccess;
         private List<MelvoTra.Games.Drawables.IDrawable> _sprites;
         private List<IDrawable> _tempObjects;
 
@@ -31,10 +31,10 @@ namespace MelvoTra.Games.Drawing.Silverlight
             _host = control;
             // Created signalled so the first WaitOne passes; every WaitOne must be paired with a
             // Set or later callers block forever.
-            _keyAccess = new AutoResetEvent(true);
+            _listAccess = new AutoResetEvent(true);
             // Design resolution to screen ratio per axis, e.g. target 800x600 on a 1600x900 screen
             // gives (2, 1.5).
-            ScaleFactor = new Vector2((float)actualSize.Width / (float)targetSize.Width, (float)actualSize.Height / (float)targetSize.Height);
+            ScaleFactor = new Vector2((float)actualSize.Width / targetSize.Width, (float)actualSize.Height / targetSize.Height);
         }
 
         public Size Size { get; private set; }
@@ -46,16 +46,16 @@ namespace MelvoTra.Games.Drawing.Silverlight
         public Color BackgroundColor { get; set; }
 
         /// <summary>
-        /// Resets a diplay and its content.
+        /// Resets a display and its content.
         /// </summary>
         public void Reset()
         {
-            _keyAccess.WaitOne();
+            _listAccess.WaitOne();
             _sprites.Clear();
             foreach (IDrawable d in this._tempObjects)
                 d.Dispose();
             _tempObjects.Clear();
-            _keyAccess.Set();
+            _listAccess.Set();
         }
 
         /// <summary>
@@ -63,9 +63,9 @@ namespace MelvoTra.Games.Drawing.Silverlight
         /// </summary>
         public void Add(IDrawable drawable)
         {
-            _keyAccess.WaitOne();
+            _listAccess.WaitOne();
             _sprites.Add(drawable);
-            _keyAccess.Set();
+            _listAccess.Set();
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace MelvoTra.Games.Drawing.Silverlight
         /// </summary>
         public void Render()
         {
-            _keyAccess.WaitOne();
+            _listAccess.WaitOne();
             // A new brush is set on every frame from BackgroundColor.
             _host.Background = new SolidColorBrush(BackgroundColor.GetMediaColor());
             _host.Children.Clear();
@@ -191,7 +191,7 @@ namespace MelvoTra.Games.Drawing.Silverlight
                 if (d.IsVisible)
                     d.Render(this);
 
-            _keyAccess.Set();
+            _listAccess.Set();
         }
 
         public void Resize(Size bounds)

@@ -40,45 +40,45 @@ namespace MelvoTra.Games.Silverlight.Drawing.Drawables
             result.FillColor = fillColor;
             result.IsTransient = true;
 
-            System.Windows.Shapes.Rectangle s = new System.Windows.Shapes.Rectangle();
+            System.Windows.Shapes.Rectangle rectangle = new System.Windows.Shapes.Rectangle();
             // Size comes from the base class and is derived from Rect.
-            s.Width = result.Size.Width;
-            s.Height = result.Size.Height;
+            rectangle.Width = result.Size.Width;
+            rectangle.Height = result.Size.Height;
             // Stroke and fill are set only for colours other than Transparent, so these parts stay
             // unset otherwise.
             if (lineColor != Color.Transparent)
             {
-                s.Stroke = new SolidColorBrush(lineColor.GetMediaColor());
-                s.StrokeThickness = width;
+                rectangle.Stroke = new SolidColorBrush(lineColor.GetMediaColor());
+                rectangle.StrokeThickness = width;
             }
             if (fillColor != Color.Transparent)
-                s.Fill = new SolidColorBrush(fillColor.GetMediaColor());
+                rectangle.Fill = new SolidColorBrush(fillColor.GetMediaColor());
 
-            TransformGroup tg = new TransformGroup();
-            TranslateTransform tt = new TranslateTransform();
-            RotateTransform rt = new RotateTransform();
-            ScaleTransform st = new ScaleTransform();
-            tg.Children.Add(tt);
-            tg.Children.Add(rt);
+            TransformGroup transforms = new TransformGroup();
+            TranslateTransform translateTransform = new TranslateTransform();
+            RotateTransform rotateTransform = new RotateTransform();
+            ScaleTransform scaleTransform = new ScaleTransform();
+            transforms.Children.Add(translateTransform);
+            transforms.Children.Add(rotateTransform);
             // This transform group is left at identity, so scaleFactor is stored on the sprite but
             // not applied here.
-            tg.Children.Add(st);
-            s.RenderTransform = tg;
+            transforms.Children.Add(scaleTransform);
+            rectangle.RenderTransform = transforms;
 
             // Rect stores a centre origin's Position at the middle, so half the size is subtracted
             // to put the rectangle's top-left corner at rect's, e.g. size 100x40 at (200, 100)
             // gives left 150, top 80.
             if (origin == Origin.Center)
             {
-                s.SetValue(Canvas.TopProperty, (double)(result.Position.Y - result.Size.Height / 2));
-                s.SetValue(Canvas.LeftProperty, (double)(result.Position.X - result.Size.Width / 2));
+                rectangle.SetValue(Canvas.TopProperty, (double)(result.Position.Y - result.Size.Height / 2));
+                rectangle.SetValue(Canvas.LeftProperty, (double)(result.Position.X - result.Size.Width / 2));
             }
             else
             {
-                s.SetValue(Canvas.TopProperty, (double)result.Position.Y);
-                s.SetValue(Canvas.LeftProperty, (double)result.Position.X);
+                rectangle.SetValue(Canvas.TopProperty, (double)result.Position.Y);
+                rectangle.SetValue(Canvas.LeftProperty, (double)result.Position.X);
             }
-            result.DrawInformation = s;
+            result.DrawInformation = rectangle;
             return result;
         }
 

@@ -22,39 +22,39 @@ namespace MelvoTra.Games.Silverlight.Drawing.Drawables
             // Marked transient, like every shape built by these factories.
             result.IsTransient = true;
 
-            TextBlock tbl = new TextBlock();
-            tbl.TextAlignment = TextAlignment.Center;
+            TextBlock textBlock = new TextBlock();
+            textBlock.TextAlignment = TextAlignment.Center;
 
-            tbl.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
-            tbl.Text = text;
-            tbl.Foreground = new SolidColorBrush(foreColor.GetMediaColor());
+            textBlock.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
+            textBlock.Text = text;
+            textBlock.Foreground = new SolidColorBrush(foreColor.GetMediaColor());
 
-            TransformGroup t = new TransformGroup();
+            TransformGroup transforms = new TransformGroup();
             TranslateTransform translateTransform = new TranslateTransform();
             RotateTransform rotateTransform = new RotateTransform();
             ScaleTransform scaleTransform = new ScaleTransform();
 
             scaleTransform.ScaleX = scale.X;
             scaleTransform.ScaleY = scale.Y;
-            t.Children.Add(translateTransform);
-            t.Children.Add(rotateTransform);
+            transforms.Children.Add(translateTransform);
+            transforms.Children.Add(rotateTransform);
             // Group order is translate, rotate, then scale, so the scale applies last.
-            t.Children.Add(scaleTransform);
-            tbl.RenderTransform = t;
+            transforms.Children.Add(scaleTransform);
+            textBlock.RenderTransform = transforms;
 
             // A centre origin shifts the block by half its size.
             if (origin == Origin.Center)
             {
-                tbl.SetValue(Canvas.TopProperty, result.Position.Y - tbl.ActualHeight * scale.Y / 2.0);
-                tbl.SetValue(Canvas.LeftProperty, result.Position.X - tbl.ActualWidth * scale.X / 2.0);
+                textBlock.SetValue(Canvas.TopProperty, result.Position.Y - textBlock.ActualHeight * scale.Y / 2.0);
+                textBlock.SetValue(Canvas.LeftProperty, result.Position.X - textBlock.ActualWidth * scale.X / 2.0);
             }
             else
             {
                 // Other origins place the block's top-left corner at the position as given.
-                tbl.SetValue(Canvas.TopProperty, (double)result.Position.Y);
-                tbl.SetValue(Canvas.LeftProperty, (double)result.Position.X);
+                textBlock.SetValue(Canvas.TopProperty, (double)result.Position.Y);
+                textBlock.SetValue(Canvas.LeftProperty, (double)result.Position.X);
             }
-            result.DrawInformation = tbl;
+            result.DrawInformation = textBlock;
             return result;
         }
 
