@@ -51,8 +51,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine
 
         public IGameAudio LoadAudio(string name)
         {
-            var gameAudio = Engine.AudioManager.LoadSound(name);
-            return gameAudio;
+            return Engine.AudioManager.LoadSound(name);
         }
 
         public ISpriteImage LoadImage(string name)

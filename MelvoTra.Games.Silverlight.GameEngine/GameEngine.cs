@@ -116,9 +116,9 @@ namespace MelvoTra.Games.Silverlight.GameEngine
                     // up on the dispatcher.
                     Dispatcher.BeginInvoke(() =>
                     {
-                        DateTime curr = DateTime.Now;
-                        GameTime.Update((curr - start).TotalMilliseconds);
-                        start = curr;
+                        DateTime now = DateTime.Now;
+                        GameTime.Update((now - start).TotalMilliseconds);
+                        start = now;
 
                         // While paused, physics and collisions stop, but the game, components and
                         // input overlay still update and draw, so menus stay responsive.
@@ -161,18 +161,18 @@ namespace MelvoTra.Games.Silverlight.GameEngine
                 {
                     Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 0, 0, 0));
                     Children.Clear();
-                    var tb = new TextBlock();
-                    tb.Text = "Game Over";
-                    tb.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 255, 255));
-                    tb.FontSize = 48.0;
+                    var gameOverText = new TextBlock();
+                    gameOverText.Text = "Game Over";
+                    gameOverText.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 255, 255));
+                    gameOverText.FontSize = 48.0;
 
-                    double left = (this.Width / 2.0) - (tb.ActualWidth / 2.0);
-                    double Top = (this.Height / 2.0) - (tb.ActualHeight / 2.0);
+                    double left = (this.Width / 2.0) - (gameOverText.ActualWidth / 2.0);
+                    double top = (this.Height / 2.0) - (gameOverText.ActualHeight / 2.0);
 
-                    tb.SetValue(Canvas.LeftProperty, left);
-                    tb.SetValue(Canvas.TopProperty, Top);
+                    gameOverText.SetValue(Canvas.LeftProperty, left);
+                    gameOverText.SetValue(Canvas.TopProperty, top);
 
-                    Children.Add(tb);
+                    Children.Add(gameOverText);
                 });
                 _active = false;
 

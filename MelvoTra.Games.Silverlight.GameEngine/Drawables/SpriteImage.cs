@@ -63,8 +63,8 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
         /// </summary>
         public override int AddImage(IContentManager contentManager, string name)
         {
-            var image = contentManager.GetTexture(name);
-            TextureList.Add(image);
+            var texture = contentManager.GetTexture(name);
+            TextureList.Add(texture);
             return TextureList.Count - 1;
         }
 
@@ -153,7 +153,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
         {
             _image.Source = Texture.TextureInformation as ImageSource;
             DrawInformation = _image;
-            // The scale here comes from Scale, while the centre offset at 531 uses the
+            // The scale here comes from Scale, while the centre offset below uses the
             // already-scaled Size.
             TransformGroup group = new TransformGroup();
             TranslateTransform translate = new TranslateTransform();
