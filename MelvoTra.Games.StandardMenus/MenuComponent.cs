@@ -374,18 +374,18 @@ namespace MelvoTra.Games.StandardMenus
 			int menuHeight	= MenuItems.Count * INT_ROW_HEIGHT;
 			// Passed as the rectangle width, so each row spans the width minus two margins, e.g.
 			// 800-50 = 750 px.
-			int rowEndX		= Display.TargetSize.Width - (INT_SIDE_MARGINS * 2);
+			int rowWidth		= Display.TargetSize.Width - (INT_SIDE_MARGINS * 2);
 			if (Title != string.Empty)
 				menuHeight		+= INT_HEADER_HEIGHT;
 
-			Location pointA	= new Location(	INT_SIDE_MARGINS, (Display.TargetSize.Height - menuHeight) / 2);
+			Location rowCorner	= new Location(	INT_SIDE_MARGINS, (Display.TargetSize.Height - menuHeight) / 2);
 			// Touch rows start below the header, just as the drawn rows do.
 			if (Title != string.Empty)
-				pointA += new Vector2(0, INT_HEADER_HEIGHT);
+				rowCorner += new Vector2(0, INT_HEADER_HEIGHT);
 
 			foreach (IMenu menu in MenuItems)
 			{
-				Rectangle rect			= new Rectangle(pointA.X, pointA.Y, rowEndX, INT_ROW_HEIGHT);
+				Rectangle rect			= new Rectangle(rowCorner.X, rowCorner.Y, rowWidth, INT_ROW_HEIGHT);
 				// The layout is in target coordinates; touches are tested against the rectangle
 				// scaled to the real display.
 				if (InputManager.WasScreenTouched(_lastState, rect * Display.ScaleFactor))
@@ -396,7 +396,7 @@ namespace MelvoTra.Games.StandardMenus
 					_lastState			= InputManager.GetKeysState();
 					return;
 				}
-				pointA += new Vector2(0, INT_ROW_HEIGHT);							
+				rowCorner += new Vector2(0, INT_ROW_HEIGHT);							
 			}
 			// The snapshot is saved last so the next update can tell new presses from keys that
 			// are held down.
@@ -413,19 +413,19 @@ namespace MelvoTra.Games.StandardMenus
         		return;
 			
 			int menuHeight	= MenuItems.Count * INT_ROW_HEIGHT;
-			int rowEndX		= Display.TargetSize.Width - (INT_SIDE_MARGINS * 2);
+			int rowWidth		= Display.TargetSize.Width - (INT_SIDE_MARGINS * 2);
 			if (Title != string.Empty)
 				menuHeight		+= INT_HEADER_HEIGHT;
 			
-			Location pointA	= new Location(	INT_SIDE_MARGINS, (Display.TargetSize.Height - menuHeight) / 2);
-			Rectangle rect	= new Rectangle(pointA.X, pointA.Y, rowEndX, menuHeight);
+			Location rowCorner	= new Location(	INT_SIDE_MARGINS, (Display.TargetSize.Height - menuHeight) / 2);
+			Rectangle rect	= new Rectangle(rowCorner.X, rowCorner.Y, rowWidth, menuHeight);
 			// Fills one panel covering the header and all rows, with a 4 px frame.
 			Display.FillRectangle(rect, BackgroundColor, FrameColor, 4, Origin.Corner);
 																
 			if (Title != string.Empty)
 			{
-				Display.DrawText(new PointF(pointA.X + 3, pointA.Y + 3), Title, TitleFont, TitleColor);
-				pointA += new Vector2(0, INT_HEADER_HEIGHT);
+				Display.DrawText(new PointF(rowCorner.X + 3, rowCorner.Y + 3), Title, TitleFont, TitleColor);
+				rowCorner += new Vector2(0, INT_HEADER_HEIGHT);
 			}			
 			
 			foreach (IMenu menu in MenuItems)
@@ -436,13 +436,13 @@ namespace MelvoTra.Games.StandardMenus
 				{					
 					// Inset by 1 to 2 px so the highlight sits inside the row; the text is also
 					// shifted 2 px further right.
-					Rectangle selectedRect	= new	Rectangle(pointA.X + 1, pointA.Y + 2, rowEndX - 2, INT_ROW_HEIGHT - 2);
+					Rectangle selectedRect	= new	Rectangle(rowCorner.X + 1, rowCorner.Y + 2, rowWidth - 2, INT_ROW_HEIGHT - 2);
 					Display.FillRectangle(selectedRect,	SelectedItemBackground, SelectedItemBorderColor, 2, Origin.Corner);
-					Display.DrawText(new PointF(pointA.X + 10, pointA.Y + 2), menu.Text, MenuItemFont, SelectedItemColor);
+					Display.DrawText(new PointF(rowCorner.X + 10, rowCorner.Y + 2), menu.Text, MenuItemFont, SelectedItemColor);
 				}				
-				else if (menu.Visible) Display.DrawText(new PointF(pointA.X + 8, pointA.Y + 2), menu.Text, MenuItemFont, MenuItemColor);
+				else if (menu.Visible) Display.DrawText(new PointF(rowCorner.X + 8, rowCorner.Y + 2), menu.Text, MenuItemFont, MenuItemColor);
 				
-				pointA += new Vector2(0, INT_ROW_HEIGHT);							
+				rowCorner += new Vector2(0, INT_ROW_HEIGHT);							
 			}									
 		}
 
