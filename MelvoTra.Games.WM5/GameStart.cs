@@ -9,8 +9,8 @@ namespace MelvoTra.Games.WM5
 {
     /// <summary>
     /// The WM5 starts' shared wiring, compiled into each game: the engine with its 240x320 display
-    /// and managers, then the game. It lives outside 017's src because it needs the standard
-    /// physics, collisions, menus and the WM5 audio, which build on 017.
+    /// and managers, then the game. MelvoTra.Games.WM5's own project leaves it out because it needs
+    /// the standard physics, collisions, menus and the WM5 audio, which build on that project.
     /// </summary>
     internal static class GameStart
     {
