@@ -21,17 +21,17 @@ namespace MelvoTra.Games.WM5 {
         }
 
         public string GetFullPath(string name) {
-            string exeLoc = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
-            return string.Format("{0}{3}{1}{3}{2}", exeLoc, ContentLocation, name, Path.DirectorySeparatorChar);
+            string folder = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+            return string.Format("{0}{3}{1}{3}{2}", folder, ContentLocation, name, Path.DirectorySeparatorChar);
         }
 
         /// <summary>
         /// Returns null when neither source has the name.
         /// </summary>
         private ITexture LoadTexture(string name) {
-            ITexture tmpTex = LoadTextureFromResource(name);
-            if(tmpTex != null)
-                return tmpTex;
+            ITexture texture = LoadTextureFromResource(name);
+            if(texture != null)
+                return texture;
 
             return LoadTextureFromFile(name);
         }
@@ -40,43 +40,42 @@ namespace MelvoTra.Games.WM5 {
             if(!name.StartsWith("/")) name = string.Format("/{0}", name);
 
             // Resources are looked up in the game's assembly, not in this framework assembly.
-            Assembly asmbly = Engine.Game.GetType().Assembly;
+            Assembly gameAssembly = Engine.Game.GetType().Assembly;
 
             // Resource names are "<assembly simple name>.<ContentLocation><name with slashes as
             // dots>", so "gfx/ship.png" in "Content" becomes "Game.Content.gfx.ship.png". The
             // leading slash supplies the dot after ContentLocation.
             string resourcePath = string.Format("{0}.{1}{2}",
-                asmbly.FullName.Substring(0, asmbly.FullName.IndexOf(',')),
+                gameAssembly.FullName.Substring(0, gameAssembly.FullName.IndexOf(',')),
                 ContentLocation,
                 name.Replace("/", "."));
 
-            using (Stream resourceStream = asmbly.GetManifestResourceStream(resourcePath)) {
+            using (Stream resourceStream = gameAssembly.GetManifestResourceStream(resourcePath)) {
                 if (resourceStream == null) return null;
-                var loadedBm = new Bitmap(resourceStream);
-                return ScaleTexture(loadedBm);
+                return ScaleTexture(new Bitmap(resourceStream));
             }
         }
 
         private ITexture LoadTextureFromFile(string name) {
-            string exeLoc = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+            string path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             // With no ContentLocation set, files are read straight from the executable's folder.
             if (!string.IsNullOrEmpty(ContentLocation))
-                exeLoc += Path.DirectorySeparatorChar + ContentLocation;
+                path += Path.DirectorySeparatorChar + ContentLocation;
 
-            exeLoc += Path.DirectorySeparatorChar + name;
+            path += Path.DirectorySeparatorChar + name;
 
-            Bitmap tmpBm;
+            Bitmap bitmap;
 
             // Any failure to open or decode the file counts as "not found", so the caller can try
             // the next name.
             try {
-                tmpBm = new Bitmap(exeLoc);
+                bitmap = new Bitmap(path);
             }
             catch {
                 return null;
             }
 
-            return ScaleTexture(tmpBm);
+            return ScaleTexture(bitmap);
         }
 
         /// <summary>
@@ -84,25 +83,25 @@ namespace MelvoTra.Games.WM5 {
         /// returned. Factor (2,2) turns a 16x8 image into 32x16. Fractional sizes are truncated by
         /// the int cast.
         /// </summary>
-        private ITexture ScaleTexture(Bitmap loadedBm) {
+        private ITexture ScaleTexture(Bitmap bitmap) {
 
             //If the display is being scaled upwards, load it using scaling
             if (Engine.Display.ScaleFactor != Vector2.One) {
-                var newSize = new Size((int) (loadedBm.Size.Width*Engine.Display.ScaleFactor.X),
-                                       (int) (loadedBm.Size.Height*Engine.Display.ScaleFactor.Y));
+                var newSize = new Size((int) (bitmap.Size.Width*Engine.Display.ScaleFactor.X),
+                                       (int) (bitmap.Size.Height*Engine.Display.ScaleFactor.Y));
 
                 var rescale = new Bitmap(newSize.Width, newSize.Height);
-                using (System.Drawing.Graphics gS = System.Drawing.Graphics.FromImage(rescale)) {
-                    gS.DrawImage(loadedBm, new System.Drawing.Rectangle(0, 0, newSize.Width, newSize.Height),
-                                 new System.Drawing.Rectangle(0, 0, loadedBm.Width, loadedBm.Height), GraphicsUnit.Pixel);
+                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(rescale)) {
+                    graphics.DrawImage(bitmap, new System.Drawing.Rectangle(0, 0, newSize.Width, newSize.Height),
+                                 new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height), GraphicsUnit.Pixel);
                 }
 
-                loadedBm.Dispose();
+                bitmap.Dispose();
                 return new Texture {TextureInformation = rescale};
             }
 
             //otherwise just load it normally. :)
-            return new Texture {TextureInformation = loadedBm};
+            return new Texture {TextureInformation = bitmap};
         }
 
         #endregion
@@ -114,20 +113,20 @@ namespace MelvoTra.Games.WM5 {
         /// checks embedded resources before files.
         /// </summary>
         public ITexture GetTexture(string name) {
-            ITexture tex = LoadTexture(name);
+            ITexture texture = LoadTexture(name);
 
-            if (tex != null)
-                return tex;
+            if (texture != null)
+                return texture;
 
-            tex = LoadTexture(string.Format("{0}.png", name));
+            texture = LoadTexture(string.Format("{0}.png", name));
 
-            if (tex != null)
-                return tex;
+            if (texture != null)
+                return texture;
 
-            tex = LoadTexture(string.Format ("{0}.bmp", name));
+            texture = LoadTexture(string.Format ("{0}.bmp", name));
 
-            if (tex != null)
-                return tex;
+            if (texture != null)
+                return texture;
 
             // Thrown only after all three names fail in both the resource and the file lookups.
             throw new NullReferenceException(
@@ -148,9 +147,9 @@ namespace MelvoTra.Games.WM5 {
         }
 
         public ISpriteImage LoadImage(string name) {
-            ISpriteImage tmpImage = AssetFactory.CreateSpriteImage();
-            tmpImage.Load(this, name);
-            return tmpImage;
+            ISpriteImage image = AssetFactory.CreateSpriteImage();
+            image.Load(this, name);
+            return image;
         }
 
         #endregion

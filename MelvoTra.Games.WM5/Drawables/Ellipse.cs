@@ -27,11 +27,11 @@ namespace MelvoTra.Games.WM5.Drawables
 
                 // Adds eight collision points 45 degrees apart at radius Width/2, so width 20
                 // gives points at distance 10 at 0, 45, ... 315 degrees.
-                double inc = (System.Math.PI / 4);
-                int rad = _size.Width / 2;
+                double angleStep = (System.Math.PI / 4);
+                int radius = _size.Width / 2;
 
                 for (float i = 0; i < 8; i++)
-                    CollisionDetectionPoints.Add(new Location((System.Math.Sin(inc * i) * rad), (System.Math.Cos(inc * i) * rad)));
+                    CollisionDetectionPoints.Add(new Location((System.Math.Sin(angleStep * i) * radius), (System.Math.Cos(angleStep * i) * radius)));
 
             }
         }

@@ -36,10 +36,10 @@ namespace MelvoTra.Games.WM5.Drawables
                 CollisionDetectionPoints.Clear();
                 if (TextureList != null && TextureList.Count > 0 && value == CollisionShapes.Circle)
                 {
-                    double inc = (System.Math.PI/4);
-                    int rad = this.Size.Width/2;
+                    double angleStep = (System.Math.PI/4);
+                    int radius = this.Size.Width/2;
                     for (float i = 0; i < 8; i++)
-                        CollisionDetectionPoints.Add(new Location((System.Math.Sin(inc*i)*rad), (System.Math.Cos(inc*i)*rad)));
+                        CollisionDetectionPoints.Add(new Location((System.Math.Sin(angleStep*i)*radius), (System.Math.Cos(angleStep*i)*radius)));
                 }
                 base.CollisionShape = value;
             }
@@ -55,10 +55,10 @@ namespace MelvoTra.Games.WM5.Drawables
             set
             {
                 // Cached draw data belongs to the old image and is released before switching.
-                var disp = DrawInformation as System.IDisposable;
-                if (disp != null)
+                var disposable = DrawInformation as System.IDisposable;
+                if (disposable != null)
                 {
-                    disp.Dispose();
+                    disposable.Dispose();
                     DrawInformation = null;
                 }
                 CollisionDetectionPoints.Clear();
@@ -68,35 +68,35 @@ namespace MelvoTra.Games.WM5.Drawables
                 if (TextureList.Count > 0
                     && CollisionShape == CollisionShapes.Circle)
                 {
-                    double inc = (System.Math.PI / 4);
+                    double angleStep = (System.Math.PI / 4);
                     // Eight points 45 degrees apart at half the bitmap width; a 32 px image gives
                     // a radius of 16.
-                    int rad = this.Size.Width / 2;
+                    int radius = this.Size.Width / 2;
                     for (float i = 0; i < 8; i++)
-                        CollisionDetectionPoints.Add(new Location((System.Math.Sin(inc * i) * rad), (System.Math.Cos(inc * i) * rad)));
+                        CollisionDetectionPoints.Add(new Location((System.Math.Sin(angleStep * i) * radius), (System.Math.Cos(angleStep * i) * radius)));
                 }
             }
         }
 
         public override void Load(IContentManager contentManager, string name)
         {
-            var i = contentManager.GetTexture(name);
+            var texture = contentManager.GetTexture(name);
             // Load adds a texture rather than replacing one; ImageIndex stays where it was.
-            TextureList.Add(i);
+            TextureList.Add(texture);
             CollisionDetectionPoints.Clear();
             if (CollisionShape == CollisionShapes.Circle)
             {
-                double inc = (System.Math.PI/4);
-                int rad = this.Size.Width/2;
+                double angleStep = (System.Math.PI/4);
+                int radius = this.Size.Width/2;
                 for (float j = 0; j < 8; j++)
-                    CollisionDetectionPoints.Add(new Location((System.Math.Sin(inc*j)*rad), (System.Math.Cos(inc*j)*rad)));
+                    CollisionDetectionPoints.Add(new Location((System.Math.Sin(angleStep*j)*radius), (System.Math.Cos(angleStep*j)*radius)));
             }
         }
 
         public override int AddImage(IContentManager contentManager, string name)
         {
-            var i = contentManager.GetTexture(name);
-            TextureList.Add(i);
+            var texture = contentManager.GetTexture(name);
+            TextureList.Add(texture);
             return TextureList.Count - 1;
         }
 
@@ -113,9 +113,9 @@ namespace MelvoTra.Games.WM5.Drawables
                 _rotation = value;
                 // Releasing the cached draw data makes the rotated image be built again on the next
                 // render.
-                var disp = this.DrawInformation as System.IDisposable;
-                if (disp != null)
-                    disp.Dispose();
+                var disposable = this.DrawInformation as System.IDisposable;
+                if (disposable != null)
+                    disposable.Dispose();
                 this.DrawInformation = null;
             }
         }
@@ -130,9 +130,9 @@ namespace MelvoTra.Games.WM5.Drawables
         {
             get
             {
-                var i = Texture.TextureInformation as System.Drawing.Bitmap;
+                var bitmap = Texture.TextureInformation as System.Drawing.Bitmap;
                 // Size comes from the bitmap itself and is not scaled.
-                return new Size(i.Width, i.Height);
+                return new Size(bitmap.Width, bitmap.Height);
             }
             set { throw new System.Exception("Setting size of bitmap not supported."); }
         }
