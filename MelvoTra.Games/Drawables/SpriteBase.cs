@@ -37,40 +37,40 @@ namespace MelvoTra.Games.Drawables
         {
             // The cheap filters run first: category, visibility of both sprites, then the sprite
             // itself.
-            if (!this.CanCollidesWithList.Contains(((ICollidable)sprite).CollisionCategory)) return false;
+            if (!this.CanCollidesWithList.Contains(sprite.CollisionCategory)) return false;
             if (!this.IsVisible) return false;
-            if (!((IPositionable)sprite).IsVisible) return false;
+            if (!sprite.IsVisible) return false;
             if (sprite == this) return false;
             bool isCollisionDetected = false;
             // A pair already in CollisionList is only tested for separation; any other pair is
             // only tested for a new collision. Each event therefore fires once per contact.
-            if (this.CollisionList.Contains((ICollidable)sprite))
+            if (this.CollisionList.Contains(sprite))
             {
                 // Detection always goes through the other sprite's CollisionManager.
-                isCollisionDetected = !((ICollidable)sprite).CollisionManager.DetectSeperation(this, sprite);
+                isCollisionDetected = !sprite.CollisionManager.DetectSeperation(this, sprite);
                 if (!isCollisionDetected)
                 {
                     // Events are raised and lists updated on both sides so the pair stays
                     // symmetric. The other sprite's own check then finds no stale entry.
                     this.OnSeperation(new CollisionEventArgs(sprite));
-                    this.CollisionList.Remove((ICollidable)sprite);
-                    ((ICollidable)sprite).OnSeperation(new CollisionEventArgs(this));
-                    ((ICollidable)sprite).CollisionList.Remove((ICollidable)this);
+                    this.CollisionList.Remove(sprite);
+                    sprite.OnSeperation(new CollisionEventArgs(this));
+                    sprite.CollisionList.Remove(this);
                 }
             }
             else
             {
-                isCollisionDetected = ((ICollidable)sprite).CollisionManager.DetectCollision(this, sprite);
+                isCollisionDetected = sprite.CollisionManager.DetectCollision(this, sprite);
                 if (isCollisionDetected)
                 {
                     this.OnCollide(new CollisionEventArgs(sprite));
-                    this.CollisionList.Add((ICollidable)sprite);
-                    ((ICollidable)sprite).OnCollide(new CollisionEventArgs(this));
-                    ((ICollidable)sprite).CollisionList.Add((ICollidable)this);
+                    this.CollisionList.Add(sprite);
+                    sprite.OnCollide(new CollisionEventArgs(this));
+                    sprite.CollisionList.Add(this);
                     // Forces are adjusted only when this sprite uses Auto. Under Manual, the
                     // Collision handlers must react themselves.
                     if (this.CollisionManagement == CollisionManagement.Auto)
-                        ((IPositionable)sprite).PhysicsManager.UpdateForcesAfterCollision(this, sprite);
+                        sprite.PhysicsManager.UpdateForcesAfterCollision(this, sprite);
                 }
             }
             return isCollisionDetected;
