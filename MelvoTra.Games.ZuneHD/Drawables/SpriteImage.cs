@@ -24,13 +24,13 @@ namespace MelvoTra.Games.ZuneHD.Drawables
             {
                 // 45 degrees in radians; eight steps of it place points at 0, 45, ... 315 degrees
                 // around the centre.
-                double rad = 45 * (System.Math.PI / 180);
+                double angleStep = 45 * (System.Math.PI / 180);
                 // Size is scaled, so the circle radius follows Scale; a 64-pixel-wide texture at
                 // scale 1 gives radius 32.
                 int radius = Size.Width / 2;
                 for (float c = 0; c < 8; c++)
                 {
-                    CollisionDetectionPoints.Add(new Location(System.Math.Sin(rad * c) * radius, System.Math.Cos(rad * c) * radius));
+                    CollisionDetectionPoints.Add(new Location(System.Math.Sin(angleStep * c) * radius, System.Math.Cos(angleStep * c) * radius));
                 }
             }
         }
@@ -45,9 +45,10 @@ namespace MelvoTra.Games.ZuneHD.Drawables
         {
             get
             {
-                // Assumes the texture holds a Texture2D; any other object makes t null and throws.
-                Texture2D t = Texture.TextureInformation as Texture2D;
-                return new Size(t.Width * Scale.X, t.Height * Scale.Y);
+                // Assumes the texture holds a Texture2D; any other object makes texture2D null and
+                // throws.
+                Texture2D texture2D = Texture.TextureInformation as Texture2D;
+                return new Size(texture2D.Width * Scale.X, texture2D.Height * Scale.Y);
             }
             set
             {
