@@ -26,11 +26,11 @@ namespace MelvoTra.Games.StandardInput
         private static bool accDownButtonUp=true;
 
         /// <summary>
-        /// Keys currently held; guarded by _drawEvent so Clone never copies it mid-change.
+        /// Keys currently held; guarded by _keyAccess so Clone never copies it mid-change.
         /// </summary>
         private readonly Dictionary<Keys, KeyPressInfo> _keysDown = new Dictionary<Keys, KeyPressInfo>();
         private readonly List<TouchPoint> _lastTouchPoints = new List<TouchPoint>();
-        private AutoResetEvent _drawEvent;
+        private AutoResetEvent _keyAccess;
 
         private bool _isMouseUp = false;
 
@@ -44,7 +44,7 @@ namespace MelvoTra.Games.StandardInput
             AccelerometerDPadThreshold = new Vector2(0.1f, 0.1f);
             // Starts signalled so the first WaitOne passes; it acts as a lock, and every WaitOne
             // must be paired with Set or later callers block forever.
-            _drawEvent = new AutoResetEvent(true);
+            _keyAccess = new AutoResetEvent(true);
             SoftMenuFontColor = Color.White;
 
             // Hit areas are in scaled screen pixels while the bar is in target pixels. With a
@@ -64,7 +64,7 @@ namespace MelvoTra.Games.StandardInput
         }
 
         /// <summary>
-        /// Only used by Clone, so the snapshot's _drawEvent stays null and KeyDown, KeyUp or Clone
+        /// Only used by Clone, so the snapshot's _keyAccess stays null and KeyDown, KeyUp or Clone
         /// on a snapshot would throw.
         /// </summary>
         private InputManager()
@@ -118,19 +118,19 @@ namespace MelvoTra.Games.StandardInput
 
         internal void KeyDown(Keys key)
         {
-            _drawEvent.WaitOne();
+            _keyAccess.WaitOne();
             if (!_keysDown.ContainsKey(key))
             {
                 _keysDown.Add(key, new KeyPressInfo(key));
             }
-            _drawEvent.Set();
+            _keyAccess.Set();
         }
 
         internal void KeyUp(Keys key)
         {
-            _drawEvent.WaitOne();
+            _keyAccess.WaitOne();
             _keysDown.Remove(key);
-            _drawEvent.Set();
+            _keyAccess.Set();
         }
 
         public bool WasPressed(IInputManager inputManager, Keys key)
@@ -304,19 +304,19 @@ namespace MelvoTra.Games.StandardInput
         private IInputManager Clone()
         {
             var result = new InputManager();
-            _drawEvent.WaitOne();
+            _keyAccess.WaitOne();
             foreach (var keyPair in _keysDown)
             {
                 result._keysDown.Add(keyPair.Key, keyPair.Value.Clone());
             }
 
-            foreach (var tp in _lastTouchPoints)
+            foreach (var touchPoint in _lastTouchPoints)
             {
-                result._lastTouchPoints.Add(tp.Clone());
+                result._lastTouchPoints.Add(touchPoint.Clone());
             }
 
             result._isMouseUp = _isMouseUp;
-            _drawEvent.Set();
+            _keyAccess.Set();
             return result;
         }
     }
