@@ -43,7 +43,7 @@ namespace MelvoTraGames.Tests
         public void ThePageAppXamlStartsIsCompiledWhereItsStartupUriLooks()
         {
             // WPF resolves App.xaml's relative StartupUri from the application's root in its g.resources.
-            string app = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(ProjectSetupTests).Assembly.Location), "../../../../../021_MelvoTraGFConfig/src/App.xaml"));
+            string app = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(ProjectSetupTests).Assembly.Location), "../../../../../MelvoTraGF.Config/App.xaml"));
             string page = Path.ChangeExtension(Regex.Match(app, "StartupUri=\"([^\"]+)\"").Groups[1].Value, ".baml").ToLowerInvariant();
             var exe = Assembly.Load("MelvoTraGF.Config");
             using (var reader = new ResourceReader(exe.GetManifestResourceStream("MelvoTraGF.Config.g.resources")))
