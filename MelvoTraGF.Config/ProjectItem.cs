@@ -20,7 +20,7 @@ namespace MelvoTraGF.Config
         public const string ZUNE_PROJECT_ID = "$zunehdprojectid$";
 
 
-        private const string STR_MelvoTraCFConfigTemplates = "MelvoTraGF.Config.Templates.";
+        private const string STR_MelvoTraGFConfigTemplates = "MelvoTraGF.Config.Templates.";
 
         private Stream _stream;
         private string _name;
@@ -28,11 +28,11 @@ namespace MelvoTraGF.Config
         private string _fileContents;
         private string _subDirectory;
         private string _projectName;
-        private Guid projectId;
+        private Guid _projectId;
         public Guid ProjectId
         {
-            get { return projectId; }
-            set { projectId = value; }
+            get { return _projectId; }
+            set { _projectId = value; }
         }
 
         public ProjectItem(string name, bool binaryFile, string projectName)
@@ -50,8 +50,8 @@ namespace MelvoTraGF.Config
             // "AssemblyInfo.cs" become
             // "MelvoTraGF.Config.Templates.SilverlightHost.Properties.AssemblyInfo.cs".
             string resourceName = (subDirectory == string.Empty) ?
-                STR_MelvoTraCFConfigTemplates + name :
-                string.Format("{0}{1}.{2}", STR_MelvoTraCFConfigTemplates, _subDirectory.Replace('\\', '.'), name);
+                STR_MelvoTraGFConfigTemplates + name :
+                string.Format("{0}{1}.{2}", STR_MelvoTraGFConfigTemplates, _subDirectory.Replace('\\', '.'), name);
 
             Debug.WriteLine(resourceName);
             _name = name;
