@@ -28,32 +28,32 @@ namespace MelvoTra.Games.SilverlightHost
         {
             // The game draws in a 240x320 target space while the control is 480x640, so the
             // display manager scales each target unit to two pixels on screen.
-            MelvoTra.Games.Silverlight.GameEngine.GameEngine canvas = new MelvoTra.Games.Silverlight.GameEngine.GameEngine();
+            MelvoTra.Games.Silverlight.GameEngine.GameEngine engine = new MelvoTra.Games.Silverlight.GameEngine.GameEngine();
             Size targetDisplay = new Size(240, 320);
                        
-            canvas.Width = 480;
-            canvas.Height = 640;
-            Size targetControlSize = new Size((int)canvas.Width, (int)canvas.Height);
+            engine.Width = 480;
+            engine.Height = 640;
+            Size targetControlSize = new Size((int)engine.Width, (int)engine.Height);
             
             // The display is built from both sizes, so the canvas Width and Height must already be
             // set when this runs.
-            canvas.Display = new DisplayManager(canvas, targetDisplay, targetControlSize, 96);
-            canvas.InputManager = new InputManager(canvas, canvas.Display);
-            canvas.PhysicsManager = new PhysicsManager();
-            canvas.CollisionManager = new CollisionManager(targetDisplay);
+            engine.Display = new DisplayManager(engine, targetDisplay, targetControlSize, 96);
+            engine.InputManager = new InputManager(engine, engine.Display);
+            engine.PhysicsManager = new PhysicsManager();
+            engine.CollisionManager = new CollisionManager(targetDisplay);
 
-            Shapes.Game game = new Shapes.Game(canvas);
+            Shapes.Game game = new Shapes.Game(engine);
 
             // Managers are assigned before Initialize so the game and engine find them in place;
             // the game itself was built with the engine, so its constructor must only touch parts
             // already set.
-            canvas.Initialize(game);
+            engine.Initialize(game);
 
             // The canvas becomes the visible root before Start, so the first frame draws into the
             // page.
-            this.RootVisual = canvas;
+            this.RootVisual = engine;
 
-            canvas.Start();
+            engine.Start();
        }
 
         private void Application_Exit(object sender, EventArgs e)
