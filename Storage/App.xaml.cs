@@ -29,30 +29,30 @@ namespace Storage
         {
             // The virtual screen is 240x320 and the control is 480x640, so the display manager
             // scales by two on each axis.
-            GameEngine _gamer = new GameEngine();
-            MelvoTra.Games.Size _virtualSize = new MelvoTra.Games.Size(240, 320);
+            GameEngine engine = new GameEngine();
+            MelvoTra.Games.Size virtualSize = new MelvoTra.Games.Size(240, 320);
 
-            _gamer.Width = 480;
-            _gamer.Height = 640;
-            MelvoTra.Games.Size _displaySize = new MelvoTra.Games.Size((int)_gamer.Width, (int)_gamer.Height);
+            engine.Width = 480;
+            engine.Height = 640;
+            MelvoTra.Games.Size displaySize = new MelvoTra.Games.Size((int)engine.Width, (int)engine.Height);
 
-            _gamer.Display = new DisplayManager(_gamer, _virtualSize, _displaySize, 96);
-            _gamer.InputManager = new InputManager(_gamer, _gamer.Display);
-            _gamer.PhysicsManager = new PhysicsManager();
+            engine.Display = new DisplayManager(engine, virtualSize, displaySize, 96);
+            engine.InputManager = new InputManager(engine, engine.Display);
+            engine.PhysicsManager = new PhysicsManager();
             // Collisions are bounded by the virtual size, not the on-screen size.
-            _gamer.CollisionManager = new CollisionManager(_virtualSize);
-            _gamer.MenuManager = new MenuManager();
-            _gamer.StateManager = new StateManager();
+            engine.CollisionManager = new CollisionManager(virtualSize);
+            engine.MenuManager = new MenuManager();
+            engine.StateManager = new StateManager();
 
-            IGame _game = new Game(_gamer);
+            IGame game = new Game(engine);
             // Initialize must see every manager already set, since the game reads InputManager,
             // Display and ContentManager during setup.
-            _gamer.Initialize(_game);
+            engine.Initialize(game);
 
             // The engine becomes the visible root before it starts running.
-            this.RootVisual = _gamer;
+            this.RootVisual = engine;
 
-            _gamer.Start();
+            engine.Start();
         }
 
         private void Application_Exit(object sender, EventArgs e)

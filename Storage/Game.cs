@@ -105,12 +105,12 @@ namespace Storage
                     {
                         // The label is built once so the stored value and the shown text always
                         // match.
-                        string theInfo = string.Format("Change Me: {0}", DateTime.Now.ToLongTimeString());
+                        string label = string.Format("Change Me: {0}", DateTime.Now.ToLongTimeString());
 
                         // Stored under the same "Menu1" key that CreateMenus reads, so the label
                         // survives between sessions.
-                        this.Engine.StateManager.Store("Menu1", theInfo);
-                        this._changeMenu.Text = theInfo;
+                        this.Engine.StateManager.Store("Menu1", label);
+                        this._changeMenu.Text = label;
 
                         break;
                     }
