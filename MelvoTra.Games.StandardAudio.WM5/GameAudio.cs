@@ -25,11 +25,10 @@ namespace MelvoTra.Games.StandardAudio
             // With flags of zero, PlaySoundW plays synchronously and blocks until the sound ends.
             // A new thread per call keeps the game running, and overlapping calls each get their
             // own thread.
-            var thread = new Thread(() =>
+            new Thread(() =>
             {
                 PlaySoundW(fileName, 0, 0);
-            });
-            thread.Start();
+            }).Start();
         }
 
         public void Pause()
