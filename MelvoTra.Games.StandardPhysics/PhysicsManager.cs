@@ -48,9 +48,7 @@ namespace MelvoTra.Games.StandardPhysics
 
           // Apply gravity
           if(sprite.AffectedByGravity) { 
-            Vector2 xg;
-            xg = Gravity.Clone();
-            sprite.Force += xg*frameRateFactor ;
+            sprite.Force += Gravity.Clone()*frameRateFactor ;
           }
 
           // And spring if necessary
