@@ -60,7 +60,7 @@ namespace YABOG
         /// <summary>
         /// Horizontal force put on the paddle while Left or Right is held.
         /// </summary>
-        private const int INT_DOG_MOVEMENT = 120;
+        private const int INT_PADDLE_MOVEMENT = 120;
 
         private const int INT_BRICK_LEFT_OFFSET = 10;
 
@@ -222,7 +222,7 @@ namespace YABOG
             this.Engine.CollisionManager.Add(_ball);
 
             ISpriteImage brickImage; 
-            int refNo;
+            int brickIndex;
 
             for (int row = 0; row < INT_ROWS_OF_BRICKS; row++)
             {
@@ -230,7 +230,7 @@ namespace YABOG
                 {
                     // Row-major index, e.g. row 2, column 4 gives 2 * 9 + 4 = 22; the last brick
                     // is 26.
-                    refNo = row * INT_BRICKS_IN_ROWS + column;
+                    brickIndex = row * INT_BRICKS_IN_ROWS + column;
                     brickImage = this.Engine.ContentManager.LoadImage("Brick");
                     // Bricks are spaced 3 apart across and 5 apart down; with a 20-wide brick,
                     // column 2 sits at x = 23 * 2 + 10 = 56.
@@ -241,7 +241,7 @@ namespace YABOG
     
                     this.Engine.PhysicsManager.Add(brickImage);
                     this.Engine.CollisionManager.Add(brickImage);
-                    _bricks[refNo] = brickImage;
+                    _bricks[brickIndex] = brickImage;
                 }
             }
 
@@ -253,7 +253,7 @@ namespace YABOG
             // The strip is only added to the collision manager, not to physics, so it does not
             // move.
             _bottom.Position = new PointF(0, INT_OUT_OF_BOUNDS_TOP);
-            _bottom.Size = new Size(INT_PADDLE_TOP,INT_POINTS_PER_BRICK);
+            _bottom.Size = new Size(240, 20);
             _bottom.CollisionCategory = CollisionCategory.Three;
 
             _blip = this.Engine.ContentManager.LoadAudio("Blip");
@@ -446,9 +446,9 @@ namespace YABOG
             {
                 // Left is checked first, so holding both keys moves left; with neither held the
                 // paddle's force is zeroed.
-                if (this.Engine.InputManager.IsKeyDown(Keys.Left)) _paddle.Force = new Vector2(-INT_DOG_MOVEMENT, 0);
+                if (this.Engine.InputManager.IsKeyDown(Keys.Left)) _paddle.Force = new Vector2(-INT_PADDLE_MOVEMENT, 0);
                 else
-                    if (this.Engine.InputManager.IsKeyDown(Keys.Right)) _paddle.Force = new Vector2(INT_DOG_MOVEMENT, 0);
+                    if (this.Engine.InputManager.IsKeyDown(Keys.Right)) _paddle.Force = new Vector2(INT_PADDLE_MOVEMENT, 0);
                     else _paddle.Force = Vector2.Zero;
             }
 
