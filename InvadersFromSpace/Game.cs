@@ -350,8 +350,6 @@ namespace InvadersFromSpace
 
 		private void shipBulletCollide(object sender, CollisionEventArgs e)
 		{
-			var bullet = sender as ISprite;
-
 			switch (e.CollisionType)
 			{
 				// Bullet has parted
