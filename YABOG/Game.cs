@@ -458,11 +458,11 @@ namespace YABOG
                 if (pt.State == TouchPoint.TouchLocationState.Pressed ||
                     pt.State == TouchPoint.TouchLocationState.Moved)
                 {
-                    float parameterMinPlusOffset = pt.Position.Y - 20;
-                    float parameterMinMaxOffset = pt.Position.Y + 30;
+                    float touchTop = pt.Position.Y - 20;
+                    float touchBottom = pt.Position.Y + 30;
                     // Only touches more than 20 below the paddle's top move it, and only sideways;
                     // its Y is kept.
-                    if (parameterMinPlusOffset > _paddle.Position.Y && pt.Position.Y < parameterMinMaxOffset)
+                    if (touchTop > _paddle.Position.Y && pt.Position.Y < touchBottom)
                         _paddle.UnscaledPosition = new PointF(pt.Position.X, _paddle.Position.Y);
                 }
             }
