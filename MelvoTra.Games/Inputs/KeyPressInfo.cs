@@ -40,9 +40,7 @@ namespace MelvoTra.Games.Inputs
 
         public KeyPressInfo Clone()
         {
-            KeyPressInfo keyPressInfo = new KeyPressInfo(Key, Start);
-
-            return keyPressInfo;
+            return new KeyPressInfo(Key, Start);
         }
 
 
