@@ -83,26 +83,20 @@ namespace MelvoTra.Games.Drawables
         /// </summary>
         public virtual void AddPoint(Location point)
         {
-            Location newpoint = new Location((int)(Scale.X * point.X),
+            Location newPoint = new Location((int)(Scale.X * point.X),
                                          (int)(Scale.Y * point.Y));
 
-            if(newpoint.X < BoundingRect.X)
-                _boundingRectOverride.X = newpoint.X;
-            if(newpoint.Y < BoundingRect.Y)
-                _boundingRectOverride.Y = newpoint.Y;
+            if(newPoint.X < BoundingRect.X)
+                _boundingRectOverride.X = newPoint.X;
+            if(newPoint.Y < BoundingRect.Y)
+                _boundingRectOverride.Y = newPoint.Y;
 
-            if(newpoint.X > BoundingRect.Size.Width)           
-            {
-                _boundingRectOverride.Width = newpoint.X;
-                _boundingRectOverride.Height = _boundingRectOverride.Height;
-            }
-            if(newpoint.Y > BoundingRect.Size.Height)
-            {
-                _boundingRectOverride.Width = _boundingRectOverride.Width;
-                _boundingRectOverride.Height = newpoint.Y;
-            }
+            if(newPoint.X > BoundingRect.Size.Width)           
+                _boundingRectOverride.Width = newPoint.X;
+            if(newPoint.Y > BoundingRect.Size.Height)
+                _boundingRectOverride.Height = newPoint.Y;
             
-            Points.Add(newpoint);
+            Points.Add(newPoint);
         }
 
         public void CalcBoundingRect()
