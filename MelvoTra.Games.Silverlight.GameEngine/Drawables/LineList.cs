@@ -28,29 +28,29 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
             _lineList = new Canvas();
             for (int i = 0; i < Points.Count - 1; i++)
             {
-                LineGeometry lg = new LineGeometry();
-                lg.StartPoint = new System.Windows.Point(Points[i].X, Points[i].Y);
-                lg.EndPoint = new System.Windows.Point(Points[i + 1].X, Points[i + 1].Y);
-                Path p = new Path();
+                LineGeometry segment = new LineGeometry();
+                segment.StartPoint = new System.Windows.Point(Points[i].X, Points[i].Y);
+                segment.EndPoint = new System.Windows.Point(Points[i + 1].X, Points[i + 1].Y);
+                Path path = new Path();
                 // With a transparent border the path gets no stroke, so its segment draws nothing.
                 if (BorderColor != Color.Transparent)
                 {
-                    p.Stroke = new SolidColorBrush(BorderColor.GetMediaColor());
-                    p.StrokeThickness = BorderWidth;
+                    path.Stroke = new SolidColorBrush(BorderColor.GetMediaColor());
+                    path.StrokeThickness = BorderWidth;
                 }
 
-                p.Data = lg;
-                 _lineList.Children.Add(p);
+                path.Data = segment;
+                 _lineList.Children.Add(path);
             }
 
-            TransformGroup tg = new TransformGroup();
-            TranslateTransform tt = new TranslateTransform();
-            RotateTransform rt = new RotateTransform();
-            ScaleTransform st = new ScaleTransform();
-            tg.Children.Add(tt);
-            tg.Children.Add(rt);
-            tg.Children.Add(st);
-            _lineList.RenderTransform = tg;
+            TransformGroup group = new TransformGroup();
+            TranslateTransform translate = new TranslateTransform();
+            RotateTransform rotate = new RotateTransform();
+            ScaleTransform scale = new ScaleTransform();
+            group.Children.Add(translate);
+            group.Children.Add(rotate);
+            group.Children.Add(scale);
+            _lineList.RenderTransform = group;
 
 
 

@@ -47,7 +47,7 @@ namespace MelvoTra.Games.Silverlight.GameEngine.Drawables
 
         public override void Render(IDisplay display)
         {
-            // A new WPF rectangle is built on every call, so no visual state carries over from the
+            // A new Silverlight rectangle is built on every call, so no visual state carries over from the
             // previous frame.
             _rect = new System.Windows.Shapes.Rectangle();
             _rect.Width = Size.Width;
