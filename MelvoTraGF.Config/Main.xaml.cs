@@ -172,7 +172,7 @@ namespace MelvoTraGF.Config
             projectItem.RenameFile("GameOne", projectName);
             // The host project references the Silverlight project, so the Silverlight ID must
             // already be known at this point.
-            projectItem.SetProjectReferenceId("$slprojectid$", slProjectId.ToString());
+            projectItem.SetProjectReferenceId(ProjectItem.SL_PROJECT_ID, slProjectId.ToString());
             webProjectId = projectItem.ProjectId;
             projectItem.Write(directory);
 
@@ -188,7 +188,7 @@ namespace MelvoTraGF.Config
             projectItem = new ProjectItem("SilverlightHost\\Properties", @"AssemblyInfo.cs", false, projectName);
             projectItem.Write(directory);
 
-            /// Create solution file
+            // Create solution file
 
             projectItem = new ProjectItem("GameOne.sln", false, projectName);
 
@@ -225,10 +225,10 @@ namespace MelvoTraGF.Config
             projectItem.RenameFile("GameOne", projectName);
             // All four IDs are substituted even for unselected projects, so every token in the
             // solution template gets a value.
-            projectItem.SetProjectReferenceId("$zunehdprojectid$", zuneHdProjectId.ToString());
-            projectItem.SetProjectReferenceId("$slprojectid$", slProjectId.ToString());
-            projectItem.SetProjectReferenceId("$wimoprojectid$", melvotraProjectId.ToString());
-            projectItem.SetProjectReferenceId("$webhostprojectid$", webProjectId.ToString());
+            projectItem.SetProjectReferenceId(ProjectItem.ZUNE_PROJECT_ID, zuneHdProjectId.ToString());
+            projectItem.SetProjectReferenceId(ProjectItem.SL_PROJECT_ID, slProjectId.ToString());
+            projectItem.SetProjectReferenceId(ProjectItem.MELVOTRA_PROJECT_ID, melvotraProjectId.ToString());
+            projectItem.SetProjectReferenceId(ProjectItem.WEB_PROJECT_ID, webProjectId.ToString());
             projectItem.Write(directory);
         }
     }
