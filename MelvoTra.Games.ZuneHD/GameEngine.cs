@@ -73,18 +73,18 @@ namespace MelvoTra.Games.ZuneHD
             set { _AssetFactory = value; }
         }
 
-        private IGame _IGame;
+        private IGame _Game;
         public IGame Game
         {
-            get { return _IGame; }
-            private set { _IGame = value; }
+            get { return _Game; }
+            private set { _Game = value; }
         }
 
-        private IAudioManager _IAudioManager;
+        private IAudioManager _AudioManager;
         public IAudioManager AudioManager
         {
-            get { return _IAudioManager; }
-            set { _IAudioManager = value; }
+            get { return _AudioManager; }
+            set { _AudioManager = value; }
         }
 
         private Games.Inputs.IInputManager _InputManager;
@@ -95,32 +95,32 @@ namespace MelvoTra.Games.ZuneHD
         }
 
 
-        private IContentManager _IContentManager;
+        private IContentManager _ContentManager;
         public IContentManager ContentManager
         {
-            get { return _IContentManager; }
-            set { _IContentManager = value; }
+            get { return _ContentManager; }
+            set { _ContentManager = value; }
         }
 
-        private ICollisionManager _ICollisionManager;
+        private ICollisionManager _CollisionManager;
         public ICollisionManager CollisionManager
         {
-            get { return _ICollisionManager; }
-            set { _ICollisionManager = value; }
+            get { return _CollisionManager; }
+            set { _CollisionManager = value; }
         }
 
-        private IPhysicsManager _IPhysicsManager;
+        private IPhysicsManager _PhysicsManager;
         public IPhysicsManager PhysicsManager
         {
-            get { return _IPhysicsManager; }
-            set { _IPhysicsManager = value; }
+            get { return _PhysicsManager; }
+            set { _PhysicsManager = value; }
         }
 
-        private Menus.IMenuManager _IMenuManager;
+        private Menus.IMenuManager _MenuManager;
         public Menus.IMenuManager MenuManager
         {
-            get { return _IMenuManager; }
-            set { _IMenuManager = value; }
+            get { return _MenuManager; }
+            set { _MenuManager = value; }
         }
 
         private System.Random _Randomizer;
