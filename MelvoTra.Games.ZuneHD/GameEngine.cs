@@ -237,25 +237,25 @@ namespace MelvoTra.Games.ZuneHD
 
         protected override void Update(Microsoft.Xna.Framework.GameTime gameTime)
         {
-            MelvoTra.Games.GameTime _gt = gameTime.GetMelvoTraGameTime();
+            MelvoTra.Games.GameTime melvoTraGameTime = gameTime.GetMelvoTraGameTime();
             // Pausing stops only physics and collision; components, input and the game still
             // update.
             if (!IsPaused)
             {
                 // Call the physics and collision manager
-                PhysicsManager.Update(_gt);
-                CollisionManager.Update(_gt);
+                PhysicsManager.Update(melvoTraGameTime);
+                CollisionManager.Update(melvoTraGameTime);
             }
 
             // Call all overrides first
             foreach(IGameComponent component in Components)
             {
-                component.Update(_gt);
+                component.Update(melvoTraGameTime);
             }
 
             InputManager.Update();
 
-            Game.Update(_gt);
+            Game.Update(melvoTraGameTime);
 
             base.Update(gameTime);
         }
