@@ -6,7 +6,7 @@ namespace MelvoTra.Games.ZuneHD
     {
         private IAssetFactory _assetFactory;
         Microsoft.Xna.Framework.Content.ContentManager _contentManager;
-        IGameEngine _IGameEngine;
+        IGameEngine _engine;
 
         /// <summary>
         /// Reads engine.AssetFactory now, so the engine must create its factory before this
@@ -40,8 +40,8 @@ namespace MelvoTra.Games.ZuneHD
 
         public IGameEngine Engine
         {
-            get { return _IGameEngine; }
-            set { _IGameEngine = value; }
+            get { return _engine; }
+            set { _engine = value; }
         }
 
         #endregion IContentManager Members
@@ -77,10 +77,10 @@ namespace MelvoTra.Games.ZuneHD
 
         public Games.Drawables.ISpriteImage LoadImage(string name)
         {
-            Games.Drawables.ISpriteImage spImage = AssetFactory.CreateSpriteImage();
+            Games.Drawables.ISpriteImage image = AssetFactory.CreateSpriteImage();
             // Loads through the engine's content manager, not necessarily this instance.
-            spImage.Load(Engine.ContentManager, name);
-            return spImage;
+            image.Load(Engine.ContentManager, name);
+            return image;
         }
 
         public Games.Drawables.ITexture GetTexture(string name)
